@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class arrowmotion : MonoBehaviour
+{
+	public Vector3 gravity;
+
+	public float drag;
+
+	public Vector3 velocity;
+
+	public bool moving;
+
+	public arrowmotion()
+	{
+		gravity = Vector3.up * -9.81f;
+		drag = 0.01f;
+	}
+
+	public virtual void Update()
+	{
+		if (moving)
+		{
+			velocity += gravity;
+			// Quadratic drag: at speed 10 with drag 0.01 the speed drops by 1 this frame.
+			velocity -= velocity.sqrMagnitude * drag * velocity.normalized;
+			Vector3 val = velocity * Time.deltaTime;
+			transform.LookAt(transform.position + val);
+			transform.position = transform.position + val;
+		}
+	}
+}
