@@ -1,15 +1,12 @@
 using UnityEngine;
 using System.Collections;
 
-public class hotweenTest : MonoBehaviour {
+public partial class hotweenTest : MonoBehaviour {
 
 	public Vector3[] NewPathV3;
 	
 	public hotweenTest Cscript;
 
-	public void Start () {
-		StartCoroutine(HotTweenMovePlayer());
-	}
 	
 	public IEnumerator HotTweenMovePlayer () {
 			NewPathV3 = new Vector3[3];

@@ -3,7 +3,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Holoville.HOTween.Plugins;
 
-public class hotweenTest : MonoBehaviour {
+public partial class hotweenTest : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () 
@@ -18,6 +18,7 @@ public class hotweenTest : MonoBehaviour {
 		path[5] = new Vector3(-5f, 0f, 0f);
 
 		hotweenpath(path);
+		StartCoroutine(HotTweenMovePlayer());
 	}
 
 	public void hotweenpath(Vector3[] path)
