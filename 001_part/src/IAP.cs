@@ -293,6 +293,12 @@ public class IAP : MonoBehaviour
 		yield return StartCoroutine(StarsBuy(VideoReward));
 	}
 
+	public virtual void GetRewardBatch(int RewardAmount)
+	{
+		BatchReward = true;
+		StartCoroutine(StarsBuy(RewardAmount));
+	}
+
 	public virtual IEnumerator StarsBuy(int MoneyAmount)
 	{
 		CryptoPlayerPrefs.GetInt("Money");

@@ -145,8 +145,8 @@ public class ShadowSprite : MonoBehaviour
 		StartIdle.gameObject.SetActive(false);
 		MountBike.gameObject.SetActive(false);
 		RideIdle.gameObject.SetActive(false);
-		RideFast.gameObject.SetActive(true);
-		JumpPlayer.gameObject.SetActive(false);
+		RideFast.gameObject.SetActive(false);
+		JumpPlayer.gameObject.SetActive(true);
 		JumpStart.gameObject.SetActive(false);
 		JumpEnd.gameObject.SetActive(false);
 		Slide.gameObject.SetActive(false);

@@ -1,0 +1,84 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A coin from the "Coins" pool. The rider (tag "Player") collects it on touch; while the magnet
+/// perk is on, a coin within MagnetRange of the rider flies to it. PauseSprite/UnPauseSprite hold
+/// it still, and Unspawn returns it to the pool.
+/// </summary>
+[Serializable]
+public class Coin : MonoBehaviour
+{
+	public float MagnetRange = 10f;
+
+	// Each frame the coin covers MagnetSpeed * deltaTime of the way left to the rider.
+	public float MagnetSpeed = 8f;
+
+	public bool MagnetOn;
+
+	public bool Paused;
+
+	private GameManager manager;
+
+	private Transform player;
+
+	/// <summary>
+	/// A coin reused from the pool starts still, whatever it was doing when it went back.
+	/// </summary>
+	public virtual void OnEnable()
+	{
+		MagnetOn = false;
+		Paused = false;
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.tag == "Player")
+		{
+			if (manager == null)
+				manager = (GameManager)FindObjectOfType(typeof(GameManager));
+			// Run on the manager: this coin's own coroutines stop when it goes back to the pool.
+			manager.StartCoroutine(manager.CoinPickUp(1));
+			manager.CoinsPitch();
+			Unspawn();
+		}
+	}
+
+	/// <summary>
+	/// CoinsMagnet sends this every second while the perk lasts, so coins that come within range
+	/// later are caught too.
+	/// </summary>
+	public virtual void ActivatePerkMagnet()
+	{
+		if (player == null)
+			player = GameObject.FindWithTag("Player").transform;
+		if (Vector3.Distance(transform.position, player.position) <= MagnetRange)
+			MagnetOn = true;
+	}
+
+	public virtual void DeactivatePerkMagnet()
+	{
+		MagnetOn = false;
+	}
+
+	public virtual void Update()
+	{
+		if (MagnetOn && !Paused)
+			transform.position = Vector3.Lerp(transform.position, player.position, MagnetSpeed * Time.deltaTime);
+	}
+
+	public virtual void PauseSprite()
+	{
+		Paused = true;
+	}
+
+	public virtual void UnPauseSprite()
+	{
+		Paused = false;
+	}
+
+	public virtual void Unspawn()
+	{
+		PoolManager.Pools["Coins"].Despawn(transform);
+	}
+}
