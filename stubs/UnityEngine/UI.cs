@@ -48,8 +48,21 @@ namespace UnityEngine.UI
 		public bool interactable = true;
 	}
 
+	/// <summary>isOn; a change of it calls the onValueChanged listeners (the scene wires them, as a scene file
+	/// would). Press is the host's tap on the toggle.</summary>
 	public class Toggle : Selectable
 	{
-		public bool isOn;
+		public class ToggleEvent
+		{
+			readonly System.Collections.Generic.List<System.Action<bool>> listeners = new System.Collections.Generic.List<System.Action<bool>>();
+			public void AddListener(System.Action<bool> call) => listeners.Add(call);
+			public void Invoke(bool value) { foreach (var l in listeners.ToArray()) l(value); }
+		}
+
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		bool on;
+		public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+
+		public void Press() { if (interactable) isOn = !isOn; }
 	}
 }

@@ -1,0 +1,50 @@
+// The tests' harness: a fresh engine, a fresh save file and the console captured for each test, scenes built the
+// way the start builds them.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter output = new StringWriter();
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	protected GameTest()
+	{
+		Console.SetOut(output);
+		EngineHost.Reset();
+		PlayerPrefs.FilePath = prefs;
+		EngineHost.SceneBuilder = Scenes.Build;
+		AudioSource.Played.Clear();
+		while (Prime31.EtceteraAndroid.AlertButtons != null) Prime31.EtceteraAndroid.AnswerAlert(Prime31.EtceteraAndroid.AlertButtons[0]);
+		UnityEngine.Random.InitState(7);
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		Console.SetOut(console);
+		File.Delete(prefs);
+	}
+
+	/// <summary>Everything the game printed so far.</summary>
+	protected string Log => output.ToString();
+
+	protected static void Load(int scene) => EngineHost.LoadScene(scene);
+
+	protected static void Wait(float seconds) => EngineHost.Run(seconds);
+
+	/// <summary>A typed line of the start, as a user would give it.</summary>
+	protected static void Command(string line) => Program.Run(line);
+
+	protected static GameObject Obj(string name) => EngineHost.AllGameObjects().First(g => g.name == name);
+
+	/// <summary>The first component of type T in the scene, on an active or inactive object.</summary>
+	protected static T Find<T>() where T : Component =>
+		EngineHost.AllGameObjects().Select(g => g.GetComponent<T>()).First(c => c != null);
+}
