@@ -28,7 +28,7 @@ public class TrackingToggle : MonoBehaviour {
         // nulls.
         trackingTargets.RemoveAll(IsNull);
         dynamicCamera = GetComponent<DynamicCamera>();
-        if (GetComponent<Camera>() == null) {
+        if (dynamicCamera == null) {
             Debug.Log("Warning: TrackingToggle must be attached to a DynamicCamera to function");
             return;
         }
@@ -37,7 +37,7 @@ public class TrackingToggle : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if (!isActive || GetComponent<Camera>() == null) return;
+        if (!isActive || dynamicCamera == null) return;
 
         // The modifier state is latched from its down and up events, not polled each frame.
         if (Input.GetKeyDown(keybindings.toggleModifier)) {
