@@ -373,9 +373,9 @@ public static class Scenes
 		int[] gear = { 0, 400, 1000, 2500, 5000 };
 		for (int i = 0; i < gear.Length; i++) Item(b.Items03, gm, b, 3, i, "Top" + i, "Top " + (i + 1), gear[i]);
 		for (int i = 0; i < gear.Length; i++) Item(b.Items03, gm, b, 4, i, "Bottom" + i, "Bottoms " + (i + 1), gear[i]);
-		// Tricks 1 and 2 come with a new game; the others unlock with the level, as the unlock pop-ups say.
+		// 16 tricks (0-15): 0 to 2 come with a new game; the others unlock with the level, as the unlock pop-ups say.
 		int[] trickLevels = { 0, 1, 1, 2, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
-		for (int i = 1; i <= 15; i++)
+		for (int i = 0; i <= 15; i++)
 		{
 			var t = Item(b.Items04, gm, b, 5, i, "Trick" + i, "Trick " + i, 0, trickLevels[i]);
 			t.UnlockedOnStart = i <= 2;
@@ -587,8 +587,8 @@ public static class Scenes
 
 		// The tunnel (170-200 m): the wind stops, a rock blocks a side lane, the light dims.
 		Event("InTunnel", road23, 0, 15).InTunnel = true;
-		var lights = Go("TunnelLight", road23, 0, 0, 16);
-		Box(lights, 6, 3, 1);
+		var lights = Go("TunnelLight", road23, 0, 0, 32.5f);
+		Box(lights, 6, 3, 35);
 		var light = Add<TriggerLight>(lights);
 		light.Light01 = Add<Light>(Go("Sun", lights));
 		light.Light02 = Add<Light>(Go("Ambient", lights));
