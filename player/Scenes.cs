@@ -207,6 +207,11 @@ public static class Scenes
 		gm.startingPitch = 1;
 		gm.CollectingCoinsTime = 1.5f;
 		gm.EtceteraButtons = new[] { "Yes Please!", "No Thanks" };
+		// the forest menu ambience loops until the level changes
+		var ambience = Go("ForestAmbience", gm.gameObject);
+		Add<AudioSource>(ambience).loop = true;
+		gm.AudioSoundScript01 = Add<AudioSound>(ambience);
+		gm.AudioSoundScript01.Clip = new AudioClip("ForestAmbience", 30f);
 		var level = Go("Level");
 		gm.ForestLevelBackGround = Go("ForestLevelBackGround", level);
 		gm.DesertLevelBackGround = Go("DesertLevelBackGround", level, active: false);
