@@ -626,6 +626,7 @@ public static class Scenes
 		var stag = Add<ObsticleTrigger>(stagGo);
 		stag.AnimalObstical = stag.Stag = stag.FixedObsticle = true;
 		stag.StagGameObject = Go("StagBody", stagGo, 5, 0, 0);
+		stag.AnimalStartPosX = 5;
 		stag.AnimationMesh = Go("StagMesh", stag.StagGameObject);
 		Anim(stag.AnimationMesh, "walk_", "run_", "getHit_", "idle1_");
 		var stagHit = Event("StagHit", stag.StagGameObject, 0, 0, 1.5f);

@@ -20,8 +20,6 @@ public class LightBeamPosition : MonoBehaviour
 	public virtual void Start()
 	{
 		myTransform = transform;
-		StartPositionZ = myTransform.localPosition.z;
-		StartPositionX = myTransform.localPosition.x;
 	}
 
 	public virtual void OnEnable()

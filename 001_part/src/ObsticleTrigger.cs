@@ -222,7 +222,7 @@ public class ObsticleTrigger: MonoBehaviour {
 	{
 		
 		// randomize dog and cleaner
-		if (Dog || Cleaner) {
+		if (Dog || Cleaner || Worker) {
 			// 30% of spawns swap the dog for a person, split evenly: 0.3 * 0.5 gives 15% cleaner,
 			// 15% worker, 70% dog. The Dog and Cleaner flags are rewritten here, so later branches
 			// and AnimalAnimation read the rolled choice.
