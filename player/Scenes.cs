@@ -49,6 +49,8 @@ public static class Scenes
 		c.size = new Vector3(sx, sy, sz);
 		c.center = new Vector3(0, sy / 2, 0);
 		c.isTrigger = trigger;
+		// triggers on the default layer go on "Ignore Raycast", so screen taps reach the buttons behind them
+		if (trigger && g.layer == 0) g.layer = 2;
 		return c;
 	}
 

@@ -296,6 +296,9 @@ public class PathManagerMy : MonoBehaviour
 		riding = true;
 		move.Resume();
 		FromSaveMe = false;
+		// the run is on again: the next crash counts
+		manager.GameOverTrue = false;
+		manager.SaveMe = false;
 	}
 
 	public virtual IEnumerator Reset()
