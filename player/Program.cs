@@ -124,7 +124,8 @@ public static class Program
 		var go = Find(objectName);
 		if (typeName == "GameObject") return go;
 		foreach (var c in go.GetComponents<Component>())
-			if (c.GetType().Name == typeName || c.GetType().FullName == typeName) return c;
+			for (var t = c.GetType(); t != null; t = t.BaseType)
+				if (t.Name == typeName || t.FullName == typeName) return c;
 		throw new ArgumentException("no component " + typeName + " on " + objectName);
 	}
 
