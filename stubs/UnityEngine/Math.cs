@@ -310,6 +310,7 @@ namespace UnityEngine
 		// [0, 1], both ends included.
 		public static float value => rng.Next(0, 16777217) / 16777216f;
 		public static float Range(float min, float max) => min + (max - min) * value;
-		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+		// min inclusive, max exclusive; with max below min the range runs down from min (min, min - 1, ... max + 1)
+		public static int Range(int min, int max) => max == min ? min : max > min ? rng.Next(min, max) : min - rng.Next(0, min - max);
 	}
 }
