@@ -106,11 +106,9 @@ public static class Program
 		int slash = name.LastIndexOf('/');
 		if (slash > 0)
 		{
-			var parent = Find(name.Substring(0, slash)).transform;
-			string child = name.Substring(slash + 1);
-			for (int i = 0; i < parent.childCount; i++)
-				if (parent.GetChild(i).name == child) return parent.GetChild(i).gameObject;
-			throw new ArgumentException("no object " + name);
+			var child = Find(name.Substring(0, slash)).transform.Find(name.Substring(slash + 1));
+			if (child == null) throw new ArgumentException("no object " + name);
+			return child.gameObject;
 		}
 		GameObject found = null;
 		foreach (var g in EngineHost.AllGameObjects())

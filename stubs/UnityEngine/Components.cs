@@ -43,13 +43,13 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		public Vector3 worldCenter => transform.position + Vector3.Scale(center, LossyScale());
-		public Vector3 worldSize { get { Vector3 s = Vector3.Scale(size, LossyScale()); return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
-		Vector3 LossyScale()
+		public Vector3 worldCenter => transform.position + Vector3.Scale(center, transform.lossyScale);
+		public Vector3 worldSize { get { Vector3 s = Vector3.Scale(size, transform.lossyScale); return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
+		/// <summary>The world box's lower and upper corners.</summary>
+		internal (Vector3 min, Vector3 max) Bounds()
 		{
-			Vector3 s = Vector3.one;
-			for (Transform t = transform; t != null; t = t.parent) s = Vector3.Scale(s, t.localScale);
-			return s;
+			Vector3 c = worldCenter, half = worldSize / 2;
+			return (c - half, c + half);
 		}
 		internal Component Body()
 		{
@@ -113,7 +113,7 @@ namespace UnityEngine
 				rb.transform.position += rb.velocity * dt;
 			}
 			var cs = EngineHost.AllComponents<Collider>().Where(c => c.enabled)
-				.Select(c => (c, min: c.worldCenter - c.worldSize / 2, max: c.worldCenter + c.worldSize / 2, body: c.Body())).ToList();
+				.Select(c => { var (min, max) = c.Bounds(); return (c, min, max, body: c.Body()); }).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cs.Count; i++)
 				for (int j = i + 1; j < cs.Count; j++)
@@ -149,7 +149,7 @@ namespace UnityEngine
 			foreach (Collider c in EngineHost.AllComponents<Collider>())
 			{
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				Vector3 lo = c.worldCenter - c.worldSize / 2, hi = c.worldCenter + c.worldSize / 2;
+				var (lo, hi) = c.Bounds();
 				float t0 = 0, t1 = best;
 				if (Slab(origin.x, d.x, lo.x, hi.x, ref t0, ref t1) && Slab(origin.y, d.y, lo.y, hi.y, ref t0, ref t1) && Slab(origin.z, d.z, lo.z, hi.z, ref t0, ref t1))
 				{

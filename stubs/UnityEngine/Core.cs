@@ -169,24 +169,18 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (var g in EngineHost.objects)
-			{
-				if (g.destroyed || !g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) return g;
-				foreach (var c in g.components) if (type.IsInstanceOfType(c)) return c;
-			}
+			foreach (var o in ActiveOfType(type)) return o;
 			return null;
 		}
-		public static Object[] FindObjectsOfType(Type type)
+		public static Object[] FindObjectsOfType(Type type) => new List<Object>(ActiveOfType(type)).ToArray();
+		static IEnumerable<Object> ActiveOfType(Type type)
 		{
-			var list = new List<Object>();
 			foreach (var g in EngineHost.objects)
 			{
 				if (g.destroyed || !g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) list.Add(g);
-				foreach (var c in g.components) if (type.IsInstanceOfType(c)) list.Add(c);
+				if (type.IsInstanceOfType(g)) yield return g;
+				foreach (var c in g.components) if (type.IsInstanceOfType(c)) yield return c;
 			}
-			return list.ToArray();
 		}
 	}
 
