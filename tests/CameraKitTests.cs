@@ -53,7 +53,7 @@ public class CameraKitTests : GameTest
 		Assert.InRange(d, 7.5f, 15f);
 		Assert.True(Vector3.Distance(cam.position, mover.position - 10 * mover.forward) < 1f, "camera not behind the mover: " + cam.position);
 		Assert.True(Vector3.Angle(cam.forward, mover.position - cam.position) < 12f);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 		Assert.DoesNotContain("Warning", Log);
 	}
 
@@ -79,7 +79,7 @@ public class CameraKitTests : GameTest
 		Vector3 held = cam.position;
 		Wait(0.5f);
 		Near(held, cam.position);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -109,7 +109,7 @@ public class CameraKitTests : GameTest
 			Near(-offset, cam.forward);
 			Assert.Equal(mode, dyn.GetCameraMode());
 		}
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -155,7 +155,7 @@ public class CameraKitTests : GameTest
 		Step();
 		Near(ball.position - 10 * along, cam.position);
 		Near((ball.position - cam.position).normalized, cam.forward);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -273,7 +273,7 @@ public class CameraKitTests : GameTest
 		Transform cam = T("Main Camera"), ball = T("Ball");
 		Assert.InRange(Vector3.Distance(cam.position, ball.position), 7.5f, 15f);
 		Assert.True(Vector3.Angle(cam.forward, ball.position - cam.position) < 20f);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -362,7 +362,7 @@ public class CameraKitTests : GameTest
 		Step();
 		Assert.Same(ball, Dyn.GetTrackingTarget());
 		Assert.Equal(2, tracking.TargetCount());
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -394,7 +394,7 @@ public class CameraKitTests : GameTest
 		Command("key Tab");
 		Assert.Contains("TargetToggle must be attached to a DynamicCamera", Log);
 		Assert.Contains("TrackingToggle must be attached to a DynamicCamera", Log);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	// ---------- job 21: the small behaviours ----------
@@ -414,7 +414,7 @@ public class CameraKitTests : GameTest
 		Vector2 offset = Obj("River").GetComponent<Renderer>().materials[0].GetTextureOffset("_MainTex");
 		Assert.Equal(0.5f, offset.x, 3);
 		Assert.Equal(0f, offset.y);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -461,7 +461,7 @@ public class CameraKitTests : GameTest
 		Wait(1);
 		Assert.Equal(1.01f, river.materials[0].GetTextureOffset("_MainTex").x, 3);
 		Assert.Equal(1.51f, river.materials[1].GetTextureOffset("_MainTex").x, 3);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	// ---------- job 22: hotweenTest ----------
@@ -501,6 +501,6 @@ public class CameraKitTests : GameTest
 		Assert.Equal(3, test.NewPathV3.Length);
 		Assert.True(maxY > 4.5f && maxY < 6.5f && minX > -1.5f && maxX > 4.5f, "second path: y " + maxY + ", x " + minX + ".." + maxX);
 		Near(Vector3.zero, mover.position);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,18 @@ public abstract class GameTest : IDisposable
 	protected static void Command(string line) => Program.Run(line);
 
 	protected static GameObject Obj(string name) => EngineHost.AllGameObjects().First(g => g.name == name);
+
+	protected static bool Shown(string name) => Obj(name).activeSelf;
+
+	protected static string Text(string name) => Obj(name).GetComponent<UnityEngine.UI.Text>().text;
+
+	/// <summary>A value in the save, as the game reads it.</summary>
+	protected static int Save(string key) => CryptoPlayerPrefs.GetInt(key);
+
+	/// <summary>How often the game printed `text` so far.</summary>
+	protected int Count(string text) => Regex.Matches(Log, Regex.Escape(text)).Count;
+
+	protected void NoErrors() => Assert.DoesNotContain("Error:", Log);
 
 	/// <summary>The first component of type T in the scene, on an active or inactive object.</summary>
 	protected static T Find<T>() where T : Component =>

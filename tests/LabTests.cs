@@ -11,8 +11,6 @@ public class LabTests : GameTest
 
 	static GameObject[] Trees() => EngineHost.AllGameObjects().Where(g => g.name == "Tree(Clone)").ToArray();
 
-	static void NoErrors(string log) => Assert.DoesNotContain("Error:", log);
-
 	[Fact]
 	public void KeysQAndWPickRoadsColourTheRiderPoolTreesAndShowBirds()
 	{
@@ -114,7 +112,7 @@ public class LabTests : GameTest
 		Wait(1.6f);
 		Assert.False(j2.jumping);
 		Assert.Equal(player.position.y, character.position.y, 3);
-		NoErrors(Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -139,7 +137,7 @@ public class LabTests : GameTest
 		Assert.Contains("Tap @ (100.0, 100.0) on ", Log);
 		Assert.Equal(fg.FingerStartPos, fg.FingerEndPos);
 		Assert.Equal(trail, fg.DragTrail.transform.position);
-		NoErrors(Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -163,7 +161,7 @@ public class LabTests : GameTest
 		Assert.Equal(9999, inc.moneytest);
 		Assert.Equal(stored, inc.loadedString);
 		Assert.NotEqual(inc.loadedString, inc.hashedString);
-		NoErrors(Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -203,7 +201,7 @@ public class LabTests : GameTest
 		Wait(2.1f);
 		Assert.Equal(5f, swt.Speed);
 		Assert.NotEqual(z, riderB.position.z);
-		NoErrors(Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -252,7 +250,7 @@ public class LabTests : GameTest
 		Assert.All(cc.TutorialTriggers, t => Assert.False(t.activeSelf));
 		cc.BroadcastTutorialOn();
 		Assert.All(cc.TutorialTriggers, t => Assert.True(t.activeSelf));
-		NoErrors(Log);
+		NoErrors();
 	}
 
 	sealed class Init : Boo.Lang.ICallable

@@ -1,6 +1,5 @@
 // Jobs 1, 2, 3, 10 and 14 in scene 1: launch and first-run save, settings toggles, level choice, pause/resume/quit
 // and the tutorial, driven as a user does and checked on the game's state, the screen and the save.
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,12 +7,8 @@ using Xunit;
 public class MenuFlowTests : GameTest
 {
 	static GameManager Gm => Find<GameManager>();
-	static int Save(string key) => CryptoPlayerPrefs.GetInt(key);
 	static bool Active(string name) => Obj(name).activeInHierarchy;
-	static bool Shown(string name) => Obj(name).activeSelf;
-	static string Text(string name) => Obj(name).GetComponent<Text>().text;
 	static Toggle Toggle(string name) => Obj(name).GetComponent<Toggle>();
-	static int Count(string log, string what) => Regex.Matches(log, Regex.Escape(what)).Count;
 
 	/// <summary>Starts the program (loader scene 0) and waits until the shop menu is up.</summary>
 	static void Launch()
@@ -75,20 +70,20 @@ public class MenuFlowTests : GameTest
 		Assert.Equal("MenuMusic", gm.Music.clip.name);
 		Assert.False(gm.ButtonControls || gm.RecordOn);
 		Assert.False(Shown("ButtonControlsPanel") || Shown("RecordPanel"));
-		Assert.Equal(1, Count(Log, "\t\tResetGameTest"));
-		Assert.DoesNotContain("Error:", Log);
+		Assert.Equal(1, Count("\t\tResetGameTest"));
+		NoErrors();
 
 		// What the player earned survives the next launch; no second new game is written.
 		CryptoPlayerPrefs.SetInt("Money", 40);
 		CryptoPlayerPrefs.SetInt("Best Score", 500);
 		CryptoPlayerPrefs.SetInt("Item11", 1);
 		Restart();
-		Assert.Equal(1, Count(Log, "\t\tResetGameTest"));
+		Assert.Equal(1, Count("\t\tResetGameTest"));
 		Assert.Equal("40", Text("MoneyText"));
 		Assert.Equal(500, Gm.BestScore);
 		Assert.Equal(1, Save("Item11"));
 		Assert.True(Active("MenuShop"));
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -165,7 +160,7 @@ public class MenuFlowTests : GameTest
 		Assert.False(gm.ButtonControls || gm.PManager.ButtonControls || gm.RecordOn);
 		Assert.False(Shown("ButtonControlsPanel") || Shown("RecordPanel"));
 		Assert.Equal(new[] { 1, 1, -1, -1 }, new[] { Save("SoundOn"), Save("MusicOn"), Save("Controls"), Save("Record") });
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -192,7 +187,7 @@ public class MenuFlowTests : GameTest
 		Assert.False(gm.TutorialOn || gm.PManager.TutorialOn || gm.PManager.TutorialOnScore);
 		Assert.False(gm.Road15.TutorialOn || gm.Road23.TutorialOn);
 		Assert.All(triggers, t => Assert.False(t.activeSelf));
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -238,7 +233,7 @@ public class MenuFlowTests : GameTest
 		StartRun();
 		Wait(1);
 		Assert.Same(gm.SkyBoxDesert, RenderSettings.skybox);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 
 		// "Item9" 2 is the favela; any other value leaves all three level flags unset.
 		CryptoPlayerPrefs.SetInt("Item9", 2);
@@ -299,7 +294,7 @@ public class MenuFlowTests : GameTest
 		Assert.Equal(1, Save("TutorialOn"));
 		Assert.False(gm.PManager.TutorialOn || gm.Road15.TutorialOn);
 		Assert.All(gm.PManager.TutorialTriggers, t => Assert.False(t.activeSelf));
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 
 		// A new run starts from 0 m.
 		StartRun();
@@ -365,7 +360,7 @@ public class MenuFlowTests : GameTest
 		Assert.False(gm.Road15.TutorialOn || gm.Road23.TutorialOn || gm.ToggleTutorialCheack.isOn);
 		Assert.Equal(1, Save("TutorialOn"));
 		Assert.All(triggers, t => Assert.False(t.activeSelf));
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 
 		// The next launch has no tutorial.
 		Restart();

@@ -1,15 +1,11 @@
 // Scene 1, job 9: the game-over screen (final score with the multiplier, best score, the score count-up), the level
 // bar (carry-over, thresholds, level-ups and their saves), the unlock pop-ups and the achievements.
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class ProgressTests : GameTest
 {
 	static GameManager Gm => Find<GameManager>();
-	static int Save(string key) => CryptoPlayerPrefs.GetInt(key);
-	static bool Shown(string name) => Obj(name).activeSelf;
-	static int Count(string log, string text) => Regex.Matches(log, Regex.Escape(text)).Count;
 
 	/// <summary>Scene 1 after a first launch, relaunched with the tutorial done and `setup` applied to the save.</summary>
 	static GameManager Launch(System.Action setup = null)
@@ -93,7 +89,7 @@ public class ProgressTests : GameTest
 		Assert.NotEqual(1, Save("Item56"));
 		Assert.Equal(1, Save("Achivment05"));   // over 100 m
 		Assert.Contains("[alert] Achievement Completed", Log);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	// ---------- the level bar ----------
@@ -135,7 +131,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(0, Save("MultiplierLevelBarValue"));
 		Assert.Equal(27000, Save("MultiplierLevelNextLevel"));
 		Assert.Equal(0f, gm.MultiplierLevelBar.fillAmount, 4);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -153,7 +149,7 @@ public class ProgressTests : GameTest
 			Assert.Equal(cases[i, 2], Save("MultiplierLevelNextLevel"));
 			Assert.Equal(level - 1, Save("MultiplierLevelBarValue"));
 		}
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	// ---------- unlock pop-ups ----------
@@ -195,7 +191,7 @@ public class ProgressTests : GameTest
 		Assert.True(Shown("DesertUnlockPop"));
 		Command("wait 2.6");
 		Assert.True(!Shown("DesertUnlockPop") && Shown("FavelaUnlockPop"));
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	// ---------- achievements ----------
@@ -227,10 +223,10 @@ public class ProgressTests : GameTest
 		foreach (var a in granted)
 		{
 			Assert.Equal(1, Save("Achivment" + a));
-			Assert.Equal(1, Count(Log, "Achivment" + a + " Completed"));
+			Assert.Equal(1, Count("Achivment" + a + " Completed"));
 		}
 		foreach (var a in new[] { "02", "06", "12", "19" }) Assert.NotEqual(1, Save("Achivment" + a));
-		Assert.Equal(granted.Length, Count(Log, "[alert] Achievement Completed"));
+		Assert.Equal(granted.Length, Count("[alert] Achievement Completed"));
 
 		// Once per save: not again in this session, nor after a relaunch.
 		gm.Achivments();
@@ -242,7 +238,7 @@ public class ProgressTests : GameTest
 		gm.TricksPerformed = 5;
 		gm.TricksCount = 3;
 		gm.Achivments();
-		Assert.Equal(granted.Length, Count(Log, "[alert] Achievement Completed"));
-		Assert.DoesNotContain("Error:", Log);
+		Assert.Equal(granted.Length, Count("[alert] Achievement Completed"));
+		NoErrors();
 	}
 }

@@ -68,7 +68,7 @@ public class RoadTests : GameTest
 		Wait(0.9f);
 		Assert.True(fall.ParticlesLeaves.activeSelf && fall.ParticlesDust.activeSelf);
 		Assert.True(fall.AudioSoundScript.GetComponent<AudioSource>().isPlaying);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -100,7 +100,7 @@ public class RoadTests : GameTest
 		Assert.True(cam.isPlaying && cam.loop);
 		Assert.Equal(0.3f, cam.volume);
 		Assert.StartsWith("Wind", cam.clip.name);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -359,7 +359,7 @@ public class RoadTests : GameTest
 		Assert.All(cc.TutorialTriggers, g => Assert.True(g.activeSelf));
 		cc.StartCoroutine(cc.SpawnPrefabUnderParent(new Vector3(1, 0, 50), Quaternion.identity, road));
 		Assert.Single(road.GetComponentsInChildren<ObsticleTrigger>(), o => o.transform.parent == road && o.transform.position == new Vector3(1, 0, 50));
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]

@@ -42,7 +42,6 @@ public class RunTests : GameTest
 		Assert.True(gm.SaveMeMenu.activeSelf);
 	}
 
-	void NoErrors() => Assert.DoesNotContain("Error:", Log);
 
 	[Fact]
 	public void StartGameRidesCountsMetresAndScoreAndSteersWithinTheLanesTheRoadAllows()

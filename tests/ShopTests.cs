@@ -17,7 +17,6 @@ public class ShopTests : GameTest
 	static string Look(string item, string[] groups) =>
 		string.Join(" ", groups.Where(g => Obj(item).transform.Find(g + "Buttons").gameObject.activeSelf));
 
-	static string Label(string name) => Obj(name).GetComponent<UnityEngine.UI.Text>().text;
 
 	/// <summary>Scene 1 after the start screen, in the shop menu.</summary>
 	static void Menu()
@@ -50,14 +49,14 @@ public class ShopTests : GameTest
 		GiveCoins(1000);
 		Obj("Items01").SetActive(true);
 		Assert.Equal("Buy", Look("Bike1", Plain));
-		Assert.Equal("800", Label("Bike1 price"));
+		Assert.Equal("800", Text("Bike1 price"));
 
 		Assert.True(Tap("Bike1", "BuyItem"));
 		Assert.Contains("[alert] Buy Bike 2?: Cost 800 Coins [Yes] [No]", Log);
 		Wait(1);
 		Assert.Equal(200, Gm.Coins);
 		Assert.Equal(200, CryptoPlayerPrefs.GetInt("Coins"));
-		Assert.Equal("200", Label("CoinsText"));
+		Assert.Equal("200", Text("CoinsText"));
 		Assert.Equal(1, CryptoPlayerPrefs.GetInt("Item11"));
 		Assert.Equal(1, CryptoPlayerPrefs.GetInt("Item1"));
 		Assert.Equal("InUse", Look("Bike1", Plain));
@@ -65,7 +64,7 @@ public class ShopTests : GameTest
 		Assert.True(Shown(Gm.ItemsBikes, 1) && Shown(Gm.ItemsBikesPlayer, 1));
 		Assert.Equal(11f, Gm.PManager.BikeSpeed);
 		Assert.Contains("BoughtSound", AudioSource.Played);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 
 		// The save outlives a restart: the bike is still owned and in use, and the rider wears it from the start.
 		Load(1);
@@ -126,7 +125,7 @@ public class ShopTests : GameTest
 		Assert.NotEqual(1, CryptoPlayerPrefs.GetInt("Item25"));
 		Assert.True(Gm.GoldMainPanel.activeSelf);
 		Assert.False(Obj("Items02").activeSelf);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -137,8 +136,8 @@ public class ShopTests : GameTest
 		Obj("Items04").SetActive(true);
 		Assert.Equal("Upgrade", Look("Trick1", Ranked));
 		Assert.Equal("Locked", Look("Trick3", Ranked));
-		Assert.Equal("200", Label("Trick1 upgrade price"));
-		Assert.Equal("RANK I : SPEED 80%", Label("Trick1 rank"));
+		Assert.Equal("200", Text("Trick1 upgrade price"));
+		Assert.Equal("RANK I : SPEED 80%", Text("Trick1 rank"));
 		Assert.False(Tap("Trick3", "UpgradeItem"));
 
 		int[] prices = { 200, 500, 1000, 2000 };
@@ -148,11 +147,11 @@ public class ShopTests : GameTest
 			Assert.True(Tap("Trick1", "UpgradeItem"));
 			Assert.Contains("[alert] Upgrade Trick 1?: Cost " + prices[stage - 1] + " Coins", Log);
 			Assert.Equal(stage + 1, CryptoPlayerPrefs.GetInt("ItemUpgradeStage51"));
-			if (stage < 4) Assert.Equal(next[stage - 1], Label("Trick1 upgrade price"));
+			if (stage < 4) Assert.Equal(next[stage - 1], Text("Trick1 upgrade price"));
 		}
 		Assert.Equal(5000 - 3700, Gm.Coins);
 		Assert.Equal(1300, CryptoPlayerPrefs.GetInt("Coins"));
-		Assert.Equal("RANK V : SPEED 160%", Label("Trick1 rank"));
+		Assert.Equal("RANK V : SPEED 160%", Text("Trick1 rank"));
 		Assert.Equal("MaxUpgrade", Look("Trick1", Ranked));
 		Assert.False(Tap("Trick1", "UpgradeItem"));
 		Assert.Equal(5, CryptoPlayerPrefs.GetInt("ItemUpgradeStage51"));
@@ -173,9 +172,9 @@ public class ShopTests : GameTest
 		Assert.Equal(1, CryptoPlayerPrefs.GetInt("Item53"));
 		Assert.Equal("Locked", Look("Trick5", Ranked));
 		// Perk ranks tell the perk's time; invisibility starts shorter.
-		Assert.Contains("last for 5 seconds", Label("PerkMagnet rank"));
-		Assert.Contains("last for 3 seconds", Label("PerkInvisibility rank"));
-		Assert.DoesNotContain("Error:", Log);
+		Assert.Contains("last for 5 seconds", Text("PerkMagnet rank"));
+		Assert.Contains("last for 3 seconds", Text("PerkInvisibility rank"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -190,8 +189,8 @@ public class ShopTests : GameTest
 		Assert.Equal(500, Gm.Coins);
 		Assert.Equal(20, CryptoPlayerPrefs.GetInt("Money"));
 		Assert.Equal(500, CryptoPlayerPrefs.GetInt("Coins"));
-		Assert.Equal("20", Label("MoneyText"));
-		Assert.Equal("500", Label("CoinsText"));
+		Assert.Equal("20", Text("MoneyText"));
+		Assert.Equal("500", Text("CoinsText"));
 		Assert.True(Tap("CoinPack3", "BuyCoins", "No Thanks"));
 		Assert.Contains("[alert] Not Enough Coins!", Log);
 		Assert.Equal(20, Gm.Money);
@@ -211,7 +210,7 @@ public class ShopTests : GameTest
 		Assert.False(Tap("TrailForest", "EquipTrail"));
 		Assert.True(Gm.ForestLevel && Gm.ForestLevelBackGround.activeSelf);
 		Assert.Equal(0, CryptoPlayerPrefs.GetInt("Item9"));
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -233,7 +232,7 @@ public class ShopTests : GameTest
 				gm.ReduceSaveMe, gm.GearPerkInvesibiltyTime, gm.GearCoinDoublerTime, gm.GearPerkShieldAmount });
 		}
 		Wait(6.5f);
-		Assert.Equal("EXTRALIFE 1", Label("ExtraLifeText"));
+		Assert.Equal("EXTRALIFE 1", Text("ExtraLifeText"));
 	}
 
 	[Fact]
@@ -257,13 +256,13 @@ public class ShopTests : GameTest
 		Wait(0.5f);
 		Assert.Equal(50, Gm.Money);
 		Assert.Equal(50, CryptoPlayerPrefs.GetInt("Money"));
-		Assert.Equal("50", Label("MoneyText"));
+		Assert.Equal("50", Text("MoneyText"));
 		Assert.Contains("[alert] 25 Gold Added", Log);
 		Assert.Contains("consumePurchaseSucceededEvent", Log);
 		Assert.True(Gm.NoAds);
 		Assert.Equal(1, CryptoPlayerPrefs.GetInt("NoAds"));
 		Command("alert OK");
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -289,7 +288,7 @@ public class ShopTests : GameTest
 		Command("alert OK");
 		Command("call IAP IAP.WatchVideo");
 		Assert.Equal(2, Log.Split("[unity ads] rewarded video playing").Length - 1);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -310,7 +309,7 @@ public class ShopTests : GameTest
 		Assert.Contains("RewardSound", AudioSource.Played);
 		Assert.False(Iap.BatchReward);
 		Command("alert OK");
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 
 	[Fact]
@@ -376,6 +375,6 @@ public class ShopTests : GameTest
 		Menu();
 		Command("call GameManager GameManager.ShowShop");
 		Assert.Contains("[review prompt]", Log);
-		Assert.DoesNotContain("Error:", Log);
+		NoErrors();
 	}
 }
