@@ -163,6 +163,7 @@ public static class Scenes
 		// Managers and menus.
 		var gmGo = Go("GameManager");
 		var gm = Add<GameManager>(gmGo);
+		Add<AudioSource>(gmGo);
 		var ads = Go("Ads");
 		var chartboost = Add<ChartboostExampleMy>(ads);
 		var unityAds = Add<UnityAdsExample>(ads);
@@ -206,8 +207,8 @@ public static class Scenes
 		gm.PerksUpgradeStage = new int[7];
 		gm.PerksUpgradeTime = new[] { 5, 5, 8, 11, 14, 17 };
 		gm.StartLifeAmount = 3;
-		gm.startingPitch = 1;
-		gm.CollectingCoinsTime = 1.5f;
+		gm.startingPitch = 0;
+		gm.CollectingCoinsTime = 0.5f;
 		gm.EtceteraButtons = new[] { "Yes Please!", "No Thanks" };
 		// the forest menu ambience loops until the level changes
 		var ambience = Go("ForestAmbience", gm.gameObject);

@@ -373,7 +373,7 @@ public class MenuFlowTests : GameTest
 	}
 
 	[Fact]
-	public void ATutorialCrashRevivesForFree()
+	public void ATutorialCrashRevivesForFreeUntilTheTutorialRunIsQuit()
 	{
 		Launch();
 		var gm = Gm;
@@ -394,5 +394,19 @@ public class MenuFlowTests : GameTest
 		int distance = gm.LevelDistance;
 		Wait(4);
 		Assert.True(gm.LevelDistance > distance + 5);
+
+		// Once the tutorial run is quit, the next run's crashes ask for a paid revive.
+		Command("call GameManager GameManager.Pause");
+		Command("call GameManager GameManager.GameOverQuit");
+		StartRun();
+		Wait(3);
+		for (int i = 0; i < 4 && !gm.GameOverTrue; i++)
+		{
+			Command("call GameManager GameManager.GameOver Tree");
+			Wait(1.5f);
+		}
+		Wait(3);
+		Assert.True(Shown("SaveMeMenu"));
+		Assert.False(gm.SavePressed);
 	}
 }

@@ -195,6 +195,44 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void TheMagnetBringsEveryRampCoinToTheRiderOnTheFarLaneAtBoostSpeed()
+	{
+		var gm = StartRun();
+		Obj("Ramp").transform.position = new Vector3(-2, 0, 70);
+		RideTo(gm, 42);
+		Swipe(1);
+		RideTo(gm, 50);
+		Command("call GameManager GameManager.PerkBoostOnActivate");
+		Command("call GameManager GameManager.PerkMagnetOnActivate");
+		RideTo(gm, 100);
+		Assert.Equal(3, Find<PathManagerMy>().PathNumber);
+		Assert.Equal(13, gm.LevelCoinsCollected);
+	}
+
+	[Fact]
+	public void CoinSoundsRiseInPitchForQuickPickUpsFallBackAfterAPauseAndStayQuietWithSoundOff()
+	{
+		var gm = StartRun();
+		var rider = Obj("Player").transform;
+		var coin = Find<RampsPosition>().Coin.transform;
+		void PickUp(float wait)
+		{
+			PoolManager.Pools["Coins"].Spawn(coin, rider.position, Quaternion.identity, Obj("World").transform);
+			Wait(wait);
+		}
+		AudioSource.Played.Clear();
+		PickUp(0.2f);
+		PickUp(0.2f);
+		PickUp(2f);
+		PickUp(0.2f);
+		Command("call ToggleSound Toggle.Press");
+		PickUp(0.2f);
+		Assert.Equal(5, gm.LevelCoinsCollected);
+		Assert.Equal(new[] { "CoinSound at pitch 1", "CoinSound at pitch 2", "CoinSound at pitch 3", "CoinSound at pitch 1" },
+			AudioSource.Played.Where(p => p.StartsWith("CoinSound")));
+	}
+
+	[Fact]
 	public void CrashesTakeTheShieldThenLivesThenEndTheRunAndThrowTheRider()
 	{
 		// Top gear 4 gives the shield 2 extra hits.

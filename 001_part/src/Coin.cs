@@ -11,8 +11,11 @@ public class Coin : MonoBehaviour
 {
 	public float MagnetRange = 10f;
 
-	// Each frame the coin covers MagnetSpeed * deltaTime of the way left to the rider.
-	public float MagnetSpeed = 8f;
+	// Metres a second the coin flies to the rider: faster than the bike rides, boost included.
+	public float MagnetSpeed = 40f;
+
+	// Played on the GameManager's AudioSource at its AudioCoinPitch.
+	public AudioClip CoinSound;
 
 	public bool MagnetOn;
 
@@ -40,6 +43,12 @@ public class Coin : MonoBehaviour
 			// Run on the manager: this coin's own coroutines stop when it goes back to the pool.
 			manager.StartCoroutine(manager.CoinPickUp(1));
 			manager.CoinsPitch();
+			if (manager.SoundOn)
+			{
+				AudioSource coinAudio = manager.GetComponent<AudioSource>();
+				coinAudio.pitch = manager.AudioCoinPitch;
+				coinAudio.PlayOneShot(CoinSound);
+			}
 			Unspawn();
 		}
 	}
@@ -64,7 +73,7 @@ public class Coin : MonoBehaviour
 	public virtual void Update()
 	{
 		if (MagnetOn && !Paused)
-			transform.position = Vector3.Lerp(transform.position, player.position, MagnetSpeed * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, player.position, MagnetSpeed * Time.deltaTime);
 	}
 
 	public virtual void PauseSprite()

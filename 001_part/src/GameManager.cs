@@ -1945,6 +1945,7 @@ if(ShowTutorial == -1){
 		CamFollowScript.UnPauseCoins();
 		SavePressed = false;
 		GameOverTrue = true;
+		TutorialOn = false;
 		PManager.TutorialOn = false;
 		PManager.TutorialOnScore = false;
 		Road15.TutorialOn = false;

@@ -345,8 +345,9 @@ namespace UnityEngine
 		public static List<string> Played = new List<string>();
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1, time;
+		public float volume = 1, time, pitch = 1;
 		public bool isPlaying { get; private set; }
+		public void PlayOneShot(AudioClip clip) { Played.Add(clip.name + " at pitch " + pitch.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public void Play() { time = 0; isPlaying = clip != null; }
 		public void Pause() { isPlaying = false; }
 		public void UnPause() { isPlaying = clip != null; }
