@@ -51,9 +51,14 @@ public static class Program
 				for (float t = 0; t < seconds - 1e-4f && !EngineHost.QuitRequested; t += EngineHost.FrameStep) EngineHost.Step();
 				break;
 			case "key":
-				if (Enum.TryParse(w[1], true, out KeyCode code)) Input.PressKey(code);
-				else Input.PressKey(w[1]);
-				Frames(2);
+				// "LeftShift+Tab": each key goes down a frame after the one before and is held until the later ones are up.
+				string[] keys = w[1].Split('+');
+				for (int k = 0; k < keys.Length; k++)
+				{
+					Input.PressKey(Enum.TryParse(keys[k], true, out KeyCode code) ? code : Input.KeyFromName(keys[k]), 2 * (keys.Length - k) - 1);
+					Frames(1);
+				}
+				Frames(keys.Length);
 				break;
 			case "touch":
 				var from = new Vector2(F(w[1]), F(w[2]));
@@ -69,6 +74,11 @@ public static class Program
 				break;
 			case "screen":
 				PrintScreen();
+				break;
+			case "offer":
+				// The server's part: the scene's unlock SDK gets an offer of one resource.
+				var batch = (Batch.BatchPlugin)UnityEngine.Object.FindObjectOfType(typeof(Batch.BatchPlugin)) ?? throw new ArgumentException("no BatchPlugin in this scene");
+				batch.DeliverOffer(new Batch.Offer(null, new[] { new Batch.Resource(w[1], int.Parse(w[2], CultureInfo.InvariantCulture)) }));
 				break;
 			case "alert":
 				string button = line.Substring(line.IndexOf(' ') + 1).Trim();
@@ -160,6 +170,9 @@ public static class Program
 		if (t == typeof(bool)) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(float)) return F(s);
+		if (t == typeof(Vector3)) { string[] xyz = s.Split(','); return new Vector3(F(xyz[0]), F(xyz[1]), F(xyz[2])); }
+		if (t == typeof(GameObject)) return Find(s);
+		if (typeof(Component).IsAssignableFrom(t)) return Find(s).GetComponent(t) ?? throw new ArgumentException("no " + t.Name + " on " + s);
 		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 
@@ -177,6 +190,7 @@ public static class Program
 	static string Show(object v)
 	{
 		if (v == null) return "null";
+		if (v is Material m && m) return m.name + " (color " + Show(m.color) + ", texture " + Show(m.mainTexture) + ", offset " + Show(m.GetTextureOffset("_MainTex")) + ")";
 		if (v is UnityEngine.Object o) return o ? o.name : "null";
 		if (v is string s) return s;
 		if (v is IFormattable f) return f.ToString(null, CultureInfo.InvariantCulture);

@@ -731,7 +731,7 @@ public static class Scenes
 		tracking.keybindings = new TrackingToggle.KeybindList { toggleKey = KeyCode.R };
 		tracking.trackingTargets = new List<Transform> { ball.transform, tower.transform, mover.transform };
 
-		Add<FollowerObject>(Go("Follower", null, 0, 0, -10)).followTarget = mover.transform;
+		Add<FollowerObject>(Go("Follower", null, 0, 0, -10)).followTarget = ball.transform;
 		Add<LookAtBehaviour>(Go("Sign", null, 3, 0, 3)).Target = mover.transform;
 		Add<LookAtCameraBehaviour>(Go("Billboard", null, -3, 0, 3));
 		Add<RotateBehaviour>(Go("Windmill", null, 0, 0, 8)).RotationAmount = new Vector3(0, 90, 0);

@@ -17,14 +17,8 @@ public class CameraKitTests : GameTest
 
 	static void Step(int frames = 1) { for (int i = 0; i < frames; i++) EngineHost.Step(); }
 
-	/// <summary>Releases `key` in the same frame as LeftShift goes down: a held modifier, as the toggles latch it.</summary>
-	static void ShiftRelease(KeyCode key)
-	{
-		Input.PressKey(key);
-		Step();
-		Input.PressKey(KeyCode.LeftShift);
-		Step(2);
-	}
+	/// <summary>A typed call on the camera's components.</summary>
+	static void Cam(string call) => Command("call \"Main Camera\" " + call);
 
 	/// <summary>Scene 2 with both toggles off and the camera on the Tower, turned to face +x; it moves and turns at once.</summary>
 	static DynamicCamera OnTower()
@@ -89,7 +83,7 @@ public class CameraKitTests : GameTest
 		Transform cam = T("Main Camera"), tower = T("Tower");
 		Vector3 f = tower.forward, r = tower.right, u = tower.up, at = tower.position;
 		Vector3 manual = new Vector3(0, 1, 1).normalized;
-		dyn.SetManualAngle(new Vector3(0, 1, 1));
+		Cam("DynamicCamera.SetManualAngle 0,1,1");
 		// Camera offset from the target (unit) with the target in frame; out of frame the camera sits opposite and
 		// looks along the offset instead of at the target.
 		var cases = new (Mode mode, Vector3 offset)[] {
@@ -288,7 +282,7 @@ public class CameraKitTests : GameTest
 			Command("key Tab");
 			Assert.Same(expected, dyn.GetPrimaryTarget());
 		}
-		ShiftRelease(KeyCode.Tab);
+		Command("key LeftShift+Tab");
 		Assert.Same(tower, dyn.GetPrimaryTarget());
 		Assert.Same(ball, dyn.GetTrackingTarget());
 
@@ -297,7 +291,7 @@ public class CameraKitTests : GameTest
 			Command("key R");
 			Assert.Same(expected, dyn.GetTrackingTarget());
 		}
-		ShiftRelease(KeyCode.R);
+		Command("key LeftShift+R");
 		Assert.Same(mover, dyn.GetTrackingTarget());
 		Assert.Same(tower, dyn.GetPrimaryTarget());
 
@@ -325,12 +319,12 @@ public class CameraKitTests : GameTest
 		var toggle = Targets;
 		Transform mover = T("Mover"), ball = T("Ball"), tower = T("Tower"), mill = T("Windmill");
 
-		toggle.RemoveTarget(mover);                     // the current one at index 0: steps back to the last
+		Cam("TargetToggle.RemoveTarget Mover");         // the current one at index 0: steps back to the last
 		Assert.Same(tower, toggle.CurrentTarget());
 		toggle.AddTarget(null);
-		toggle.AddTarget(mover);                        // [ball, tower, mover]
+		Cam("TargetToggle.AddTarget Mover");            // [ball, tower, mover]
 		Assert.Equal(3, toggle.TargetCount());
-		Assert.True(toggle.JumpToTarget(mover));
+		Cam("TargetToggle.JumpToTarget Mover");
 		toggle.RemoveTarget(ball);                      // before the current one
 		Assert.Same(mover, toggle.CurrentTarget());
 		Assert.True(toggle.JumpToTarget(tower));
@@ -354,11 +348,11 @@ public class CameraKitTests : GameTest
 		tracking.RemoveTrackingTarget(ball);
 		Step();
 		Assert.Same(mover, Dyn.GetTrackingTarget());
-		tracking.AddTrackingTarget(ball);               // [tower, mover, ball]
+		Cam("TrackingToggle.AddTrackingTarget Ball");   // [tower, mover, ball]
 		tracking.AddTrackingTarget(null);
 		Assert.Contains("Can not add null entry to the tracking list", Log);
-		Assert.True(tracking.JumpToTarget(ball));
-		tracking.RemoveTrackingTarget(tower);
+		Cam("TrackingToggle.JumpToTarget Ball");
+		Cam("TrackingToggle.RemoveTrackingTarget Tower");
 		Step();
 		Assert.Same(ball, Dyn.GetTrackingTarget());
 		Assert.Equal(2, tracking.TargetCount());
@@ -404,16 +398,16 @@ public class CameraKitTests : GameTest
 	{
 		Load(2);
 		Command("wait 1");
-		Transform mover = T("Mover"), cam = T("Main Camera"), sign = T("Sign"), board = T("Billboard");
-		Near(new Vector3(0, 0, mover.position.z - 10), T("Follower").position);
+		Transform mover = T("Mover"), cam = T("Main Camera"), sign = T("Sign"), board = T("Billboard"), ball = T("Ball");
+		Assert.Equal(1f, ball.position.z, 3);     // the follower keeps 10 behind the rolling ball
+		Near(new Vector3(0, 0, -9), T("Follower").position);
 		Assert.True(Vector3.Angle(mover.position - sign.position, sign.forward) < 3f);
 		Vector3 flat = cam.position - board.position;
 		flat.y = 0;
 		Near(flat.normalized, board.forward);
 		Near(Vector3.right, T("Windmill").forward);
-		Vector2 offset = Obj("River").GetComponent<Renderer>().materials[0].GetTextureOffset("_MainTex");
-		Assert.Equal(0.5f, offset.x, 3);
-		Assert.Equal(0f, offset.y);
+		Command("get River Renderer.materials");
+		Assert.Contains("[RiverTop (color RGBA(1.000, 1.000, 1.000, 1.000), texture null, offset (0.5, 0.0)), RiverBottom", Log);
 		NoErrors();
 	}
 

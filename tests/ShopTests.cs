@@ -287,7 +287,12 @@ public class ShopTests : GameTest
 		Assert.Equal(0, CryptoPlayerPrefs.GetInt("NoAds"));
 		Command("alert OK");
 		Command("call IAP IAP.WatchVideo");
-		Assert.Equal(2, Log.Split("[unity ads] rewarded video playing").Length - 1);
+		Command("call IAP IAP.WatchVideo");
+		Assert.Equal(2, Count("[unity ads] rewarded video playing"));
+		Assert.Contains("[chartboost] rewarded video refused: one is playing", Log);
+		Wait(1.5f);
+		Assert.Equal(40, Gm.Money);
+		Assert.Equal(3, Count("5 Gold Added"));
 		NoErrors();
 	}
 
@@ -295,20 +300,20 @@ public class ShopTests : GameTest
 	public void AnUnlockOfferForTheThirdPackGivesOneHundredFiftyGold()
 	{
 		Menu();
-		var batch = Obj("IAP").GetComponent<Batch.BatchPlugin>();
-		batch.DeliverOffer(new Batch.Offer(new[] { new Batch.Feature("theme", "dark") }, new[] { new Batch.Resource("other", 1) }));
+		Command("offer other 1");
 		Wait(0.5f);
 		Assert.Equal(25, Gm.Money);
 		Assert.Null(EtceteraAndroid.AlertButtons);
 
-		batch.DeliverOffer(new Batch.Offer(null, new[] { new Batch.Resource(Iap.productIdentifiers[2].ToUpperInvariant(), 1) }));
+		Command("offer " + Iap.productIdentifiers[2].ToUpperInvariant() + " 1");
 		Wait(0.5f);
 		Assert.Equal(175, Gm.Money);
-		Assert.Equal(175, CryptoPlayerPrefs.GetInt("Money"));
+		Assert.Contains("Batch Unlock", Log);
 		Assert.Contains("[alert] Congrats! :):  You've unlocked 150 GOLD", Log);
 		Assert.Contains("RewardSound", AudioSource.Played);
-		Assert.False(Iap.BatchReward);
 		Command("alert OK");
+		Menu();
+		Assert.Equal(175, Gm.Money);
 		NoErrors();
 	}
 

@@ -1,5 +1,6 @@
 // Plain stand-in for the ad SDKs' example components (Chartboost, Unity Ads): interstitials print; a rewarded video
-// plays to its end (in real time, as a native ad would) and then sends VideoWatch(Reward) to RewardReceiver.
+// plays to its end (in real time, as a native ad would) and then sends VideoWatch(Reward) to RewardReceiver; while
+// one plays (on either network), a second show is refused, as the screen holds one video at a time.
 using System.Collections;
 using UnityEngine;
 
@@ -8,9 +9,13 @@ public abstract class RewardedVideoAd : MonoBehaviour
 	public GameObject RewardReceiver;
 	public int Reward;
 	const float VideoLength = 1f;
+	bool playing;
 
 	protected void PlayRewardedVideo(string network)
 	{
+		foreach (RewardedVideoAd ad in FindObjectsOfType(typeof(RewardedVideoAd)))
+			if (ad.playing) { Debug.Log("[" + network + "] rewarded video refused: one is playing"); return; }
+		playing = true;
 		Debug.Log("[" + network + "] rewarded video playing");
 		StartCoroutine(Play(network));
 	}
@@ -19,6 +24,7 @@ public abstract class RewardedVideoAd : MonoBehaviour
 	{
 		float end = Time.unscaledTime + VideoLength;
 		while (Time.unscaledTime < end) yield return null;
+		playing = false;
 		Debug.Log("[" + network + "] rewarded video finished, reward " + Reward);
 		RewardReceiver.SendMessage("VideoWatch", Reward);
 	}

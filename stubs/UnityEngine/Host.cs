@@ -350,12 +350,12 @@ namespace UnityEngine
 
 		static void At(int frame, Action act) => queue.Add((frame, act));
 
-		/// <summary>Down in the coming frame, up in the frame after.</summary>
-		public static void PressKey(KeyCode key)
+		/// <summary>Down in the coming frame, up after `frames` frames (one: in the frame after).</summary>
+		public static void PressKey(KeyCode key, int frames = 1)
 		{
 			int f = Time.frameCount;
 			At(f + 1, () => { held.Add(key); down.Add(key); });
-			At(f + 2, () => { held.Remove(key); up.Add(key); });
+			At(f + 1 + frames, () => { held.Remove(key); up.Add(key); });
 		}
 		public static void PressKey(string name) => PressKey(KeyFromName(name));
 
