@@ -261,6 +261,9 @@ public static class Scenes
 		pm.BikeSpeed = 10;
 		pm.PlayerMesh = mesh.transform;
 		pm.RagDoll = rag;
+		pm.ShadowScript = shadows;
+		pm.JumpPower = 15;
+		pm.PerkRate = 15;
 		return rider;
 	}
 
@@ -497,6 +500,16 @@ public static class Scenes
 		treeOb.PoolName = "Obstacles";
 		var treeHit = Event("TreeHit", treePrefab, 0, 0, 1.5f);
 		treeHit.Coliider = treeHit.TreeCollider = true;
+		// The perk pick-ups the rider's path manager spawns ahead every PerkRate seconds.
+		string[] perks = { "PerkMagnet", "PerkShield", "PerkInvesibilty", "PerkBoost", "PerkCoinDoubler", "GoldBar" };
+		pm.PerkPickUps = new GameObject[perks.Length];
+		for (int i = 0; i < perks.Length; i++)
+		{
+			var pickup = Event(perks[i] + "PickUp", prefabs, 0, 0, 1.5f);
+			typeof(RoadEventTrigger).GetField(perks[i]).SetValue(pickup, true);
+			Pickup(pickup);
+			pm.PerkPickUps[i] = pickup.gameObject;
+		}
 
 		// Road15.
 		var road15 = Go("Road15", road);
@@ -529,7 +542,8 @@ public static class Scenes
 		ramp.RampsPositions = rampPositions;
 		ramp.Coin = coin;
 		ramp.CoinsPath = Go("CoinsPath", rampGo);
-		for (int i = 0; i < 5; i++) Go("CoinPoint" + i, ramp.CoinsPath, 0, i * 0.5f, i * 6 - 6);
+		// The coins' arc follows the rider's jump off the ramp (up to 1.8 m over the path, 12 m long).
+		for (int i = 0; i < 5; i++) Go("CoinPoint" + i, ramp.CoinsPath, 0, i == 2 ? 1.8f : 0, i * 6 - 6);
 		var rampLanes = Event("RampLanes", rampGo, 0, -12);
 		rampLanes.RampLaneTrigger = true;
 		var rampFloor = Event("RampFloor", rampGo, 0, -1, 1.5f);
@@ -585,6 +599,7 @@ public static class Scenes
 		// Road23.
 		var road23 = Go("Road23", road, 0, 0, 150);
 		gm.Road23 = Add<RoadInfo>(road23);
+		pm.RoadPieces = new[] { road15, road23 };
 		var cc23 = gm.RoadParent23 = Add<CentralController>(road23);
 		cc23.Prefab = treePrefab;
 		var tutorial23 = new List<GameObject>();
@@ -614,7 +629,7 @@ public static class Scenes
 		spawner.ObsticalPos03 = Go("TunnelPos03", road23, 0, 0, 38);
 		Event("OutOfTunnel", road23, 0, 50).OutOfTunnel = true;
 
-		// A tree on the middle lane (a fixed obstacle, not from a pool).
+		// A tree lying on the middle lane (a fixed obstacle, not from a pool): a low box, jumped over.
 		var tree = Go("Tree", road23, 0, 0, 60);
 		var treeScript = Add<ObsticleTrigger>(tree);
 		treeScript.Tree = true;
@@ -622,6 +637,7 @@ public static class Scenes
 		treeScript.PoolName = "Obstacles";
 		var treeCrash = Event("TreeCrash", tree, 0, 0, 1.5f);
 		treeCrash.Coliider = treeCrash.TreeCollider = true;
+		Height(treeCrash, 0, 0.5f);
 
 		// A stag that starts crossing the road when the rider comes near.
 		var stagGo = Go("Stag", road23, 0, 0, 130);
@@ -664,13 +680,24 @@ public static class Scenes
 		pm.TutorialTriggers = tutorial.ToArray();
 	}
 
-	/// <summary>Road-side pieces, off the lanes: each randomises its look when the piece is enabled.</summary>
+	/// <summary>Road-side pieces, off the lanes but for the slide trees: each randomises its look when the piece is enabled.</summary>
 	static void Scenery(GameObject road15, GameObject road23, GameManager gm)
 	{
 		var side = Go("Scenery", road15, 6, 0, 0);
-		var slide = Add<TreeSlider>(Go("TreeSlider", side, 0, 0, 30));
+		// The slide trees hang over the side lanes after the swipe-down hint: a high box, slid under.
+		var slide = Add<TreeSlider>(Go("TreeSlider", road15, 0, 0, 110));
 		slide.TreeSlide = true;
 		slide.Manager = gm;
+		var hanging = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			var hang = Event("TreeSlide0" + (i + 2), slide.gameObject, i * 4 - 2, 0, 1.5f);
+			hang.Coliider = hang.TreeCollider = true;
+			Height(hang, 1, 3);
+			hanging[i] = hang.gameObject;
+		}
+		slide.TreeSlide02 = hanging[0];
+		slide.TreeSlide03 = hanging[1];
 		var cloth = Add<TreeSlider>(Go("FavelaCloth", side, 0, 0, 35));
 		cloth.FavelaCloth = true;
 		cloth.Manager = gm;
@@ -693,6 +720,14 @@ public static class Scenes
 		var follow = Add<FollowTarget>(Go("FollowTarget", side));
 		follow.player = Go("Birds", side, 0, 5, 0);
 		follow.target = Go("BirdsTarget", side, 0, 6, 50);
+	}
+
+	/// <summary>An obstacle's crash box from `bottom` to `top` above the road.</summary>
+	static void Height(RoadEventTrigger trigger, float bottom, float top)
+	{
+		var box = trigger.GetComponent<Collider>();
+		box.size = new Vector3(box.size.x, top - bottom, box.size.z);
+		box.center = new Vector3(0, (top + bottom) / 2, 0);
 	}
 
 	/// <summary>A pick-up (perk or gold bar): its trigger's Unspawn broadcast sends it back to the "Perks" pool.</summary>

@@ -157,7 +157,7 @@ public class RunTests : GameTest
 		Wait(2.4f);
 		Assert.InRange(gm.PerkMagnetImageUI.fillAmount, 0.4f, 0.55f);
 		// The ramp's coins all come to the rider while the magnet lasts (5 s).
-		// All 13 coins of the row: the middle lane alone takes 8 of them.
+		// All 13 coins of the row, pulled to the rider in the air too.
 		RideTo(gm, 91);
 		Assert.Equal(13, gm.LevelCoinsCollected);
 		Assert.False(gm.PerkMagnet || pm.PerkActive || magnet.PerkMagnetTrue);

@@ -63,8 +63,9 @@ public class Coin : MonoBehaviour
 
 	public virtual void Update()
 	{
+		// towards the middle of the rider's box, which rises with a jump
 		if (MagnetOn && !Paused)
-			transform.position = Vector3.Lerp(transform.position, player.position, MagnetSpeed * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, player.position + player.GetComponent<Collider>().center, MagnetSpeed * Time.deltaTime);
 	}
 
 	public virtual void PauseSprite()

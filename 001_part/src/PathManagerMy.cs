@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The rider's controller: rides the three lane paths (PathNumber 1 left, 2 middle, 3 right) with the
 /// hoMove on this object, counts the metres, steers within the lanes the road allows, and plays the
-/// rider's part of crashes, revives, jumps, perks, camera moves and sounds.
+/// rider's part of crashes, revives, jumps, slides, perks, camera moves and sounds, and its shadow.
 /// </summary>
 [Serializable]
 public class PathManagerMy : MonoBehaviour
@@ -57,6 +57,16 @@ public class PathManagerMy : MonoBehaviour
 	public AudioClip PerkPickUpSoundGold;
 	public SoundEnviorment Wind;
 
+	// the rider's shadow (a turn, a take-off and a landing show for ShadowTime), the swipe jump and slide,
+	// perk pick-ups spawned PerkDistance metres ahead every PerkRate seconds, the road pieces each run rolls afresh
+	public ShadowSprite ShadowScript;
+	public float ShadowTime = 0.3f;
+	public float JumpForce = 0.4f;
+	public float SlideTime = 1;
+	public GameObject[] PerkPickUps;
+	public float PerkDistance = 30;
+	public GameObject[] RoadPieces;
+
 	private hoMove move;
 	private GameManager manager;
 	private bool riding;
@@ -74,6 +84,14 @@ public class PathManagerMy : MonoBehaviour
 	private Transform[] ragParts;
 	private Vector3[] ragPos;
 	private Vector3[] ragEuler;
+	private Collider box;
+	private Vector3 boxCenter;
+	private Vector3 boxSize;
+	private bool jumping;
+	private bool sliding;
+	private int shadowStep;
+	private float perkTime;
+	private Transform perk;
 
 	public virtual void Awake()
 	{
@@ -83,6 +101,9 @@ public class PathManagerMy : MonoBehaviour
 		camEuler = Cam.localEulerAngles;
 		meshPos = PlayerMesh.localPosition;
 		meshEuler = PlayerMesh.localEulerAngles;
+		box = GetComponent<Collider>();
+		boxCenter = box.center;
+		boxSize = box.size;
 		// rag doll poses to put back after a crash: the bike first, then the body parts
 		ragParts = new Transform[RagDoll.RagDollParts.Length + 1];
 		ragParts[0] = RagDoll.RagDollBike.transform;
@@ -112,6 +133,15 @@ public class PathManagerMy : MonoBehaviour
 				if (TutorialOnScore == false)
 					manager.ScoreTextUpdate();
 			}
+			if (TutorialOn == false)
+			{
+				perkTime += Time.deltaTime;
+				if (perkTime >= PerkRate)
+				{
+					perkTime = 0;
+					SpawnPerk();
+				}
+			}
 		}
 		if (ButtonControls == false)
 		{
@@ -133,6 +163,14 @@ public class PathManagerMy : MonoBehaviour
 							MoveLeft();
 						else
 							MoveRight();
+					}
+					else if (Mathf.Abs(dy) > SwipeDistance)
+					{
+						swiped = true;
+						if (dy > 0)
+							Jump();
+						else
+							Slide();
 					}
 				}
 			}
@@ -157,19 +195,88 @@ public class PathManagerMy : MonoBehaviour
 		lastTravelled = move.travelled;
 		RagDoll.Animation02();
 		riding = true;
+		perkTime = 0;
+		shadowStep++;
+		ShadowScript.RideFastPlay();
 	}
 
 	// ------ steering ------
 	public virtual void MoveLeft()
 	{
-		if (riding && move.paused == false && PathNumber > minLane)
-			ToLane(PathNumber - 1);
+		Steer(PathNumber - 1);
 	}
 
 	public virtual void MoveRight()
 	{
-		if (riding && move.paused == false && PathNumber < maxLane)
-			ToLane(PathNumber + 1);
+		Steer(PathNumber + 1);
+	}
+
+	/// <summary>
+	/// A move to the next lane while riding: made within the lanes the road allows, refused at their edge;
+	/// the turn shadow plays fast for a move, slowly for a refusal.
+	/// </summary>
+	private void Steer(int lane)
+	{
+		if (riding == false || move.paused)
+			return;
+		bool moves = lane >= minLane && lane <= maxLane;
+		if (lane < PathNumber)
+			ShadowScript.TurnLeftPlay(moves);
+		else
+			ShadowScript.TurnRightPlay(moves);
+		if (moves)
+			ToLane(lane);
+		StartCoroutine(RideOn(ShadowTime));
+	}
+
+	/// <summary>
+	/// After `time` the shadow of the ride as it is then (in the air, sliding or riding fast) comes back, unless
+	/// another state was played meanwhile.
+	/// </summary>
+	private IEnumerator RideOn(float time)
+	{
+		int step = ++shadowStep;
+		yield return new WaitForSeconds(time);
+		if (riding == false || step != shadowStep)
+			yield break;
+		if (jumping)
+			ShadowScript.JumpPlayerPlay();
+		else if (sliding)
+			ShadowScript.SlidePlay();
+		else
+			ShadowScript.RideFastPlay();
+	}
+
+	public virtual void Jump()
+	{
+		if (riding && move.paused == false && jumping == false && sliding == false)
+			StartCoroutine(RampJump(JumpForce));
+	}
+
+	public virtual void Slide()
+	{
+		if (riding && move.paused == false && jumping == false && sliding == false)
+			StartCoroutine(SlideNow());
+	}
+
+	/// <summary>
+	/// The rider ducks for SlideTime: its box half as high, so it passes under what hangs above it.
+	/// </summary>
+	private IEnumerator SlideNow()
+	{
+		sliding = true;
+		shadowStep++;
+		ShadowScript.SlidePlay();
+		RagDoll.PlayerMesh.GetComponent<Animation>().CrossFade("Slide");
+		box.size = new Vector3(boxSize.x, boxSize.y / 2, boxSize.z);
+		box.center = boxCenter - new Vector3(0, boxSize.y / 4, 0);
+		yield return new WaitForSeconds(SlideTime);
+		sliding = false;
+		box.size = boxSize;
+		box.center = boxCenter;
+		if (riding)
+			RagDoll.Animation02();
+		yield return RideOn(0);
 	}
 
 	/// <summary>
@@ -255,18 +362,21 @@ public class PathManagerMy : MonoBehaviour
 	public virtual void PauseGame()
 	{
 		move.Pause();
+		ShadowScript.PauseSprites();
 	}
 
 	public virtual void UnPauseGame()
 	{
 		if (riding)
 			move.Resume();
+		ShadowScript.UnPauseSprites();
 	}
 
 	public virtual IEnumerator GameOver()
 	{
 		riding = false;
 		move.Stop();
+		ShadowScript.ShadowsOff();
 		RagDoll.ZVelocityForce = ZVelocityForce;
 		RagDoll.YVelocityForce = YVelocityForce;
 		RagDoll.PlayerMesh.GetComponent<Animation>().Stop();
@@ -294,6 +404,8 @@ public class PathManagerMy : MonoBehaviour
 		move.ChangeSpeed(BikeSpeed);
 		RagDoll.Animation02();
 		riding = true;
+		shadowStep++;
+		ShadowScript.RideFastPlay();
 		move.Resume();
 		FromSaveMe = false;
 		// the run is on again: the next crash counts
@@ -325,6 +437,12 @@ public class PathManagerMy : MonoBehaviour
 		FromSaveMe = false;
 		BigSloap = false;
 		ResetCam();
+		// the road's pieces off and on: the next run rides a freshly rolled road (ramp coins laid again)
+		for (int i = 0; i < RoadPieces.Length; i++)
+		{
+			RoadPieces[i].SetActive(false);
+			RoadPieces[i].SetActive(true);
+		}
 	}
 
 	/// <summary>
@@ -341,6 +459,11 @@ public class PathManagerMy : MonoBehaviour
 		}
 		PlayerMesh.localPosition = meshPos;
 		PlayerMesh.localEulerAngles = meshEuler;
+		// a jump or slide cut short by the road's reset ends here
+		jumping = false;
+		sliding = false;
+		box.center = boxCenter;
+		box.size = boxSize;
 	}
 
 	// ------ camera and rider moves ------
@@ -404,11 +527,17 @@ public class PathManagerMy : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A jump arc of the rider mesh: starts upwards at jumpForce * JumpPower (times BigSloapPower
-	/// on a big slope) and falls back with gravity.
+	/// A jump arc of the rider mesh and its box: starts upwards at jumpForce * JumpPower (times
+	/// BigSloapPower on a big slope) and falls back with gravity; none starts in the air. The shadow
+	/// takes off, flies after ShadowTime and lands.
 	/// </summary>
 	public virtual IEnumerator RampJump(float jumpForce)
 	{
+		if (jumping)
+			yield break;
+		jumping = true;
+		ShadowScript.JumpStartPlay();
+		StartCoroutine(RideOn(ShadowTime));
 		float velocity = jumpForce * JumpPower;
 		if (BigSloap)
 			velocity *= BigSloapPower;
@@ -420,10 +549,15 @@ public class PathManagerMy : MonoBehaviour
 			Vector3 position = PlayerMesh.localPosition;
 			position.y = meshPos.y + (height > 0 ? height : 0);
 			PlayerMesh.localPosition = position;
+			box.center = boxCenter + new Vector3(0, position.y - meshPos.y, 0);
 			yield return null;
 		}
 		while (height > 0);
 		BigSloap = false;
+		jumping = false;
+		if (riding)
+			ShadowScript.JumpEndPlay();
+		StartCoroutine(RideOn(ShadowTime));
 	}
 
 	// ------ speed ------
@@ -483,6 +617,23 @@ public class PathManagerMy : MonoBehaviour
 		yield return new WaitForSeconds(5);
 		StopColliding = false;
 		yield return SpeedNormaler();
+	}
+
+	/// <summary>
+	/// A perk pick-up from the "Perks" pool PerkDistance metres ahead on a lane the road allows; the
+	/// one spawned before goes back to the pool if it was left untaken.
+	/// </summary>
+	private void SpawnPerk()
+	{
+		SpawnPool pool = PoolManager.Pools["Perks"];
+		if (perk != null && perk.gameObject.activeSelf)
+			pool.Despawn(perk);
+		int lane = UnityEngine.Random.Range(minLane, maxLane + 1);
+		// the lane paths run side by side: one lane to the right is Path3 less Path2
+		Vector3 side = Path3.waypoints[0].position - Path2.waypoints[0].position;
+		Vector3 position = transform.position + transform.forward * PerkDistance + side * (lane - PathNumber);
+		Transform prefab = PerkPickUps[UnityEngine.Random.Range(0, PerkPickUps.Length)].transform;
+		perk = pool.Spawn(prefab, position, transform.rotation, pool.transform);
 	}
 
 	public virtual void GoldPickUp()
