@@ -100,8 +100,8 @@ public static class Scenes
 	{
 		foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			// an obstacle finds its despawn parent (tagged "DespawnParent") itself
-			if (f.IsInitOnly || f.Name == "DespawnParent") continue;
+			// an obstacle finds its despawn parent (tagged "DespawnParent") itself, and has spawn points only where given
+			if (f.IsInitOnly || f.Name == "DespawnParent" || f.Name == "PositionsParent") continue;
 			Type t = f.FieldType;
 			if (t.IsArray && Blankable.Contains(t.GetElementType()))
 			{
@@ -530,7 +530,8 @@ public static class Scenes
 		ramp.Coin = coin;
 		ramp.CoinsPath = Go("CoinsPath", rampGo);
 		for (int i = 0; i < 5; i++) Go("CoinPoint" + i, ramp.CoinsPath, 0, i * 0.5f, i * 6 - 6);
-		var rampLanes = Event("RampLanes", rampGo, 0, -12);
+		// 10 m wide: it spans the three lanes wherever the ramp stands (x = -2, 0 or 2)
+		var rampLanes = Event("RampLanes", rampGo, 0, -12, 10);
 		rampLanes.RampLaneTrigger = true;
 		var rampFloor = Event("RampFloor", rampGo, 0, -1, 1.5f);
 		rampFloor.OnRampFloorTrue = true;
@@ -558,6 +559,8 @@ public static class Scenes
 		var bridgeGo = Go("Bridge", road15, 0, 0, 120);
 		var bridge = Add<GapBridgePosition>(bridgeGo);
 		bridge.Bridge = Go("BridgeDeck", bridgeGo);
+		// the deck rolls half a metre left, none or right: each lane stays on its own part
+		bridge.BridgeOffset01 = -0.5f; bridge.BridgeOffset03 = 0.5f;
 		var breaks = new GameObject[3];
 		var falls = new GameObject[3];
 		var whole = new GameObject[3];
@@ -623,7 +626,7 @@ public static class Scenes
 		var treeCrash = Event("TreeCrash", tree, 0, 0, 1.5f);
 		treeCrash.Coliider = treeCrash.TreeCollider = true;
 
-		// A stag that starts crossing the road when the rider comes near.
+		// A stag that starts crossing the road 10 m before the rider comes: it is on the lanes as the rider gets there.
 		var stagGo = Go("Stag", road23, 0, 0, 130);
 		var stag = Add<ObsticleTrigger>(stagGo);
 		stag.AnimalObstical = stag.Stag = stag.FixedObsticle = true;
@@ -634,7 +637,7 @@ public static class Scenes
 		var stagHit = Event("StagHit", stag.StagGameObject, 0, 0, 1.5f);
 		stagHit.Coliider = stagHit.AnimalObsticalCollider = true;
 		stagHit.FallTreeScript = stag;
-		var stagStart = Event("StagStart", road23, 0, 80);
+		var stagStart = Event("StagStart", road23, 0, 120);
 		stagStart.AnimalObstical = true;
 		stagStart.FallTreeScript = stag;
 
@@ -652,6 +655,7 @@ public static class Scenes
 		t.TutorialGreat = true;
 		tutorial23.Add(t.gameObject);
 		Scenery(road15, road23, gm);
+		Obstacles(road15, road23);
 		cc15.TutorialTriggers = tutorial15.ToArray();
 		cc23.TutorialTriggers = tutorial23.ToArray();
 
@@ -693,6 +697,186 @@ public static class Scenes
 		var follow = Add<FollowTarget>(Go("FollowTarget", side));
 		follow.player = Go("Birds", side, 0, 5, 0);
 		follow.target = Go("BirdsTarget", side, 0, 6, 50);
+	}
+
+	/// <summary>
+	/// The obstacles on the lanes, each with its crash box: Road15 keeps its middle lane open for the first swipes, so
+	/// its obstacles stand on a side lane; Road23 has them on every lane. Those with spawn points take one of them
+	/// each time their road piece is enabled, the others roll their look.
+	/// </summary>
+	static void Obstacles(GameObject road15, GameObject road23)
+	{
+		// Trash bins on the right lane (some runs a standing cleaner instead).
+		var trash = Trigger("TrashBins", road15, 2, 16);
+		trash.Trash = true;
+		Crash(trash.gameObject, 1.5f).TreeCollider = true;
+
+		// RoadObstacle's moves and hit reactions have no caller (the road's triggers call an ObsticleTrigger): its
+		// trees, cars and animals stand on the lane and stop the rider as a tree does.
+		var car = Obstacle("StandingCar", road15, 2, 47);
+		car.CarObstical = true;
+		Crash(car.gameObject, 1.8f).TreeCollider = true;
+		var dog = Obstacle("StandingDog", road15, -2, 50);
+		dog.Dog = dog.AnimalObstical = true;
+		dog.DogGameObject = Go("StandingDogBody", dog.gameObject);
+		dog.DogMesh = Go("StandingDogMesh", dog.DogGameObject);
+		Add<MeshRenderer>(dog.DogMesh);
+		dog.DogTextures = new[] { new Texture { name = "DogBrown" }, new Texture { name = "DogSpotted" } };
+		dog.AnimationMesh = dog.DogMesh;
+		Anim(dog.AnimationMesh, "walk", "run", "jump", "idle1");
+		Crash(dog.DogGameObject, 1.5f).TreeCollider = true;
+		var broken = Obstacle("BrokenDownCar", road15, -2, 91);
+		broken.CarHighWay = true;
+		broken.PositionsParent = SpawnPoints("BrokenDownCarPositions", road15, 91, -2, 2);
+		Crash(broken.gameObject, 1.8f).TreeCollider = true;
+		var leaning = Obstacle("LeaningTree", road15, -2, 116);
+		leaning.TreeFall = true;
+		leaning.PositionsParent = SpawnPoints("LeaningTreePositions", road15, 116, -2, 2);
+		leaning.AnimationMesh = Go("LeaningTreeMesh", leaning.gameObject);
+		Anim(leaning.AnimationMesh, "TreeStump14");
+		leaning.AudioSoundScript = Sound(leaning.gameObject, "TreeCrack");
+		Crash(leaning.gameObject, 1.5f).TreeFallCollider = true;
+
+		var tree = Obstacle("RoadTree", road23, 0, 8);
+		tree.Tree = true;
+		tree.PositionsParent = SpawnPoints("RoadTreePositions", road23, 8, -2, 0, 2);
+		Crash(tree.gameObject, 1.5f).TreeCollider = true;
+
+		// In the tunnel: a rock block on one lane (the rocks' box is 3 m wide on a side lane, 1 m in the middle) ...
+		var block = Add<GapBridgePosition>(Go("TunnelBlock", road23, 0, 0, 26));
+		block.TunnelBlock = true;
+		block.Bridge = Go("TunnelBlockRocks", block.gameObject);
+		block.BridgeOffset01 = 2; block.BridgeOffset03 = -2;
+		Crash(block.Bridge, 1).TunnelRocks = true;
+		// ... and a wall piece moved onto one of three lanes.
+		var wall = Add<GapBridgePosition>(Go("TunnelWall", road23, 0, 0, 44));
+		wall.TunnelWallObstical = true;
+		wall.ObsticalPos01 = Go("TunnelWallPos01", road23, -2, 0, 44);
+		wall.ObsticalPos02 = Go("TunnelWallPos02", road23, 0, 0, 44);
+		wall.ObsticalPos03 = Go("TunnelWallPos03", road23, 2, 0, 44);
+		Crash(wall.gameObject, 1.5f).TunnelRocks = true;
+
+		var deer = Obstacle("StandingDeer", road23, -2, 55);
+		deer.AnimalObstical = true;
+		deer.PositionsParent = SpawnPoints("StandingDeerPositions", road23, 55, -2, 2);
+		deer.AnimationMesh = Go("StandingDeerMesh", deer.gameObject);
+		Anim(deer.AnimationMesh, "walk_", "run_", "getHit_", "idle1_");
+		Crash(deer.gameObject, 1.5f).TreeCollider = true;
+
+		// A dog (some runs a street cleaner or a worker) crossing from the right, started 15 m before: walking or
+		// running, it is on the lanes as the rider comes.
+		var crossing = Crossing("CrossingDog", road23, 0, 78, 15);
+		crossing.Dog = crossing.AnimalObstical = true;
+		crossing.DogGameObject = Go("CrossingDogBody", crossing.gameObject, 5, 0, 0);
+		crossing.AnimalStartPosX = 5;
+		crossing.DogMesh = Go("CrossingDogMesh", crossing.DogGameObject);
+		Add<MeshRenderer>(crossing.DogMesh);
+		crossing.DogTextures = new[] { new Texture { name = "DogBrown" }, new Texture { name = "DogSpotted" } };
+		crossing.DogAnimationMesh = Go("CrossingDogAnimation", crossing.DogMesh);
+		Anim(crossing.DogAnimationMesh, "walk", "run", "jump", "idle1");
+		crossing.CleanerMesh = Go("CleanerMesh", crossing.DogGameObject);
+		Anim(crossing.CleanerMesh, "walk", "sweep");
+		crossing.WorkerMesh = Go("WorkerMesh", crossing.DogGameObject);
+		Anim(crossing.WorkerMesh, "walk", "working");
+		crossing.DogShadow = Add<PackedSprite>(Go("CrossingDogShadow", crossing.DogGameObject));
+		crossing.DogShadow.FrameCounts = new[] { 8, 8 };
+		crossing.AudioSoundScript = Sound(crossing.gameObject, "DogYelp");
+		Hit(crossing, crossing.DogGameObject, 1.5f);
+
+		// A car parked left of the road (one of two spots) pulls out over 2 s when the rider passes its start, to
+		// x = -4 or -3: the second blocks the left lane.
+		var pulling = Crossing("PullingOutCar", road23, -6, 88, 19);
+		pulling.CarObstical = true;
+		pulling.PositionsParent = Go("ParkingSpots", road23);
+		Go("ParkingSpot0", pulling.PositionsParent, -6, 0, 88);
+		Go("ParkingSpot1", pulling.PositionsParent, -6, 0, 92);
+		pulling.AudioSoundScript01 = Sound(pulling.gameObject, "CarEngine");
+		pulling.AudioSoundScript = Sound(pulling.gameObject, "CarCrash");
+		Hit(pulling, pulling.gameObject, 3);
+
+		// A highway car on the right lane drives on ahead at 7 m/s (140 m in 20 s): the rider catches it up.
+		var highway = Crossing("HighwayCar", road23, 2, 84, 10);
+		highway.transform.localEulerAngles = new Vector3(0, 90, 0);   // its local x runs back along the road
+		highway.CarHighWay = highway.RightLane = highway.FourCars = true;
+		highway.CarPassTime = 20;
+		highway.CarGameObject = Go("HighwayCarBody", highway.gameObject);
+		highway.Car01 = Go("HighwayCar01", highway.CarGameObject);
+		highway.Car02 = Go("HighwayCar02", highway.CarGameObject);
+		highway.Car03 = Go("HighwayCar03", highway.CarGameObject);
+		highway.Car04 = Go("HighwayCar04", highway.CarGameObject);
+		highway.AudioSoundScript = Sound(highway.gameObject, "CarCrash");
+		Hit(highway, highway.CarGameObject, 1.8f).GetComponent<Collider>().size = new Vector3(1.8f, 2, 4);
+
+		// A ramp on one of the lanes, the favela one on the favela level: riding onto it jumps.
+		var ramps = Trigger("RampSwitch", road23, 0, 103);
+		ramps.RampSwitch = true;
+		ramps.PositionsParent = SpawnPoints("RampSwitchPositions", road23, 103, -2, 0, 2);
+		ramps.Ramp = Go("StreetRamp", ramps.gameObject);
+		ramps.FavelaRamp = Go("FavelaRamp", ramps.gameObject);
+		Event("StreetRampJump", ramps.Ramp, 0, 0, 1.5f).JumpRamp = true;
+		Event("FavelaRampJump", ramps.FavelaRamp, 0, 0, 1.5f).JumpRamp = true;
+	}
+
+	/// <summary>A RoadObstacle standing on the road piece, not from a pool.</summary>
+	static RoadObstacle Obstacle(string name, GameObject road, float x, float z)
+	{
+		var o = Add<RoadObstacle>(Go(name, road, x, 0, z));
+		o.FixedObsticle = true;
+		o.PoolName = "Obstacles";
+		return o;
+	}
+
+	/// <summary>An ObsticleTrigger standing on the road piece, not from a pool.</summary>
+	static ObsticleTrigger Trigger(string name, GameObject road, float x, float z)
+	{
+		var o = Add<ObsticleTrigger>(Go(name, road, x, 0, z));
+		o.FixedObsticle = true;
+		o.PoolName = "Obstacles";
+		return o;
+	}
+
+	/// <summary>An ObsticleTrigger that moves when the rider passes its start trigger, `ahead` metres before it.</summary>
+	static ObsticleTrigger Crossing(string name, GameObject road, float x, float z, float ahead)
+	{
+		var o = Trigger(name, road, x, z);
+		var start = Event(name + "Start", road, 0, z - ahead);
+		start.AnimalObstical = true;
+		start.FallTreeScript = o;
+		return o;
+	}
+
+	/// <summary>The crash box of a moving ObsticleTrigger: an animal crash, and the obstacle plays its hit.</summary>
+	static RoadEventTrigger Hit(ObsticleTrigger o, GameObject parent, float w)
+	{
+		var hit = Crash(parent, w);
+		hit.AnimalObsticalCollider = true;
+		hit.FallTreeScript = o;
+		return hit;
+	}
+
+	/// <summary>An obstacle's crash box, `w` wide; the caller sets what kind of crash it is.</summary>
+	static RoadEventTrigger Crash(GameObject obstacle, float w)
+	{
+		var hit = Event(obstacle.name + "Hit", obstacle, 0, 0, w);
+		hit.Coliider = true;
+		return hit;
+	}
+
+	/// <summary>Spawn points at road z, one at each lane x given.</summary>
+	static GameObject SpawnPoints(string name, GameObject road, float z, params float[] lanes)
+	{
+		var g = Go(name, road);
+		for (int i = 0; i < lanes.Length; i++) Go(name + i, g, lanes[i], 0, z);
+		return g;
+	}
+
+	/// <summary>A sound an obstacle plays: the clip on its own AudioSource.</summary>
+	static AudioSound Sound(GameObject obstacle, string clip)
+	{
+		var s = Add<AudioSound>(Go(clip, obstacle));
+		Add<AudioSource>(s.gameObject);
+		s.Clip = new AudioClip(clip);
+		return s;
 	}
 
 	/// <summary>A pick-up (perk or gold bar): its trigger's Unspawn broadcast sends it back to the "Perks" pool.</summary>

@@ -43,6 +43,7 @@ public class ProgressTests : GameTest
 			CryptoPlayerPrefs.SetInt("ItemUpgradeStage65", 3);
 		});
 		Command("call GameManager GameManager.StartGame");
+		gm.StartLifeAmount = 6;   // lives for a long ride past the road's obstacles
 		for (int s = 0; s < 400 && !gm.SaveMe; s++) Wait(1);
 		Assert.True(gm.SaveMe, "the rider never ran out of lives");
 		Assert.True(gm.LevelDistance > 500, "short ride: " + gm.LevelDistance);

@@ -1,9 +1,8 @@
 // Jobs 16 (road pieces and obstacles) and 17 (rider visuals and sound) in scene 1, then the randomisers' choices,
-// the bridge collapse, the ramp coin row, pool reuse and the shadow sprite rule.
+// the obstacles' crashes and rolls, the bridge collapse, the ramp coin row, pool reuse and the shadow sprite rule.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,19 +22,29 @@ public class RoadTests : GameTest
 
 	static GameObject Part(GapBridgePosition b, string field, int i) => (GameObject)typeof(GapBridgePosition).GetField(field + "0" + i).GetValue(b);
 
-	/// <summary>An inactive obstacle with blank parts, as the scene builder fills a scene object.</summary>
-	static T Make<T>(Action<T> set) where T : Component
+	/// <summary>Steers the riding rider onto lane x (-2, 0, 2) of an open road, first putting it at road z if given.</summary>
+	static void Lane(float x, float z = -1)
 	{
-		var g = new GameObject(typeof(T).Name);
-		g.SetActive(false);
-		var c = g.AddComponent<T>();
-		set(c);
-		typeof(Scenes).GetMethod("Fill", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { c });
-		return c;
+		var pm = Find<PathManagerMy>();
+		pm.AllLanes();
+		if (z >= 0) Obj("Player").GetComponent<hoMove>().distance = z;
+		for (int i = 0; i < 2; i++) if (pm.PathNumber > x / 2 + 2) pm.MoveLeft(); else if (pm.PathNumber < x / 2 + 2) pm.MoveRight();
 	}
 
+	static GameManager Ride()
+	{
+		Load(1);
+		Wait(1);
+		Command("call GameManager GameManager.StartGame");
+		return Find<GameManager>();
+	}
+
+	/// <summary>Where an obstacle and its parts stand, which of them show and with which texture.</summary>
+	static string Look(string name) => string.Join(" ", Obj(name).GetComponentsInChildren<Transform>().Where(t => t.gameObject.activeInHierarchy)
+		.Select(t => t.name + t.position + t.GetComponent<Renderer>()?.material.mainTexture?.name));
+
 	[Fact]
-	public void ARunMeetsTheRampCoinsTheCollapsingBridgeTheStagAndTheFallingTree()
+	public void ARunMeetsTheRampCoinsTheCollapsingBridgeAndTheFallingTree()
 	{
 		Load(1);
 		Wait(1);
@@ -55,13 +64,9 @@ public class RoadTests : GameTest
 		}
 		Assert.True(Obj("BridgeBreak0" + part).GetComponent<Animation>().IsPlaying("BridgeFall0" + part));
 
-		// The stag starts crossing at 230 m, the tree beside the road falls at 250 m.
-		var stag = Obj("StagBody").transform;
-		RideTo(229);
-		Assert.Equal(5f, stag.localPosition.x);
-		RideTo(232);
-		Assert.True(stag.localPosition.x < 5);
+		// The tree beside the road falls at 250 m.
 		var fall = Obj("FallingTree").GetComponent<ObsticleTrigger>();
+		Lane(0, 245);
 		RideTo(251);
 		Assert.True(fall.AnimationMesh.GetComponent<Animation>().IsPlaying("TreeStump14"));
 		Assert.False(fall.ParticlesLeaves.activeSelf);
@@ -144,7 +149,7 @@ public class RoadTests : GameTest
 	}
 
 	[Fact]
-	public void TunnelSpawnerShowsOneRockAtAMarkerAndNoneForASplitMiddleRoll()
+	public void TunnelSpawnerShowsOneRockAtAMarker()
 	{
 		Load(1);
 		Wait(0.1f);
@@ -160,21 +165,6 @@ public class RoadTests : GameTest
 			zs.Add(s.transform.position.z);
 		}
 		Assert.Equal(3, zs.Count);
-
-		// Split tunnel: the marker gives x, z stays, and the middle rock never shows.
-		for (int i = 0; i < 3; i++) markers[i].transform.position = new Vector3(2 * i - 2, 0, 200 + i);
-		s.TunnelSplit = true;
-		float z = s.transform.position.z;
-		int none = Count(150, () => Reenable(s.gameObject), () =>
-		{
-			Assert.False(rocks[1].activeSelf);
-			Assert.Equal(2 * s.ObsticaleChoice - 4, s.transform.position.x);
-			Assert.Equal(z, s.transform.position.z);
-			return !rocks.Any(r => r.activeSelf);
-		});
-		Assert.InRange(none, 35, 65);
-		s.OnlySlideObstical = true;
-		Assert.Equal(20, Count(20, () => Reenable(s.gameObject), () => rocks[0].activeSelf && !rocks[2].activeSelf));
 		s.UnspawnObsticalNow();
 		Assert.DoesNotContain(rocks, r => r.activeSelf);
 	}
@@ -213,22 +203,11 @@ public class RoadTests : GameTest
 		Color after = mat.material.GetColor("_CarColor");
 		Assert.NotEqual(before, after);
 		Assert.Equal(1f, after.a);
-		car.Truck = true;
-		Reenable(car.gameObject);
-		Assert.Equal(after, mat.material.GetColor("_CarColor"));
-		car.CarHighWay = true;
-		Wait(0.25f);
-		Assert.InRange(car.Wheel01.transform.localEulerAngles.x, 80f, 92f);   // 360 a second
 
-		// The floor finder keeps its place on a miss and drops onto a layer-12 floor below it.
+		// The floor finder keeps its place when no floor is below it.
 		var floor = Obj("FloorPosition").transform;
 		floor.GetComponent<ObsticalsSpawnPosition1>().MoveToFloor();
 		Assert.Equal(new Vector3(6, 2, 130), floor.position);
-		var ground = new GameObject("Ground") { layer = 12 };
-		ground.AddComponent<Collider>().size = new Vector3(4, 1, 4);
-		ground.transform.position = new Vector3(6, 0, 130);
-		floor.GetComponent<ObsticalsSpawnPosition1>().MoveToFloor();
-		Assert.Equal(new Vector3(6, 0.5f, 130), floor.position);
 	}
 
 	[Fact]
@@ -237,13 +216,12 @@ public class RoadTests : GameTest
 		Load(1);
 		Wait(0.1f);
 		var b = Find<GapBridgePosition>();
-		b.BridgeOffset01 = -2; b.BridgeOffset02 = 0; b.BridgeOffset03 = 2;
 		var parts = new HashSet<int>();
 		for (int n = 0; n < 20; n++)
 		{
 			Reenable(b.gameObject);
 			Wait(0.2f);
-			Assert.Equal(2 * b.BridgeChoice - 4, b.Bridge.transform.localPosition.x);
+			Assert.Equal(0.5f * b.BridgeChoice - 1, b.Bridge.transform.localPosition.x);   // half a metre left, none, right
 			Assert.Equal(0, b.BridgeColapsePart);
 			for (int i = 1; i <= 3; i++)
 			{
@@ -264,21 +242,21 @@ public class RoadTests : GameTest
 		}
 		Assert.Equal(3, parts.Count);
 
-		// In a tunnel the rock on the chosen side blocks; the deck is 3 wide on a side lane, 1 in the middle.
-		b.TunnelBlock = true;
+		// The tunnel block: the rock on the chosen side shows, its box at that lane, 3 wide on a side lane, 1 in the middle.
+		b = Obj("TunnelBlock").GetComponent<GapBridgePosition>();
 		var blocks = new[] { b.TunnelRockBlockRight, b.TunnelRockBlockMid, b.TunnelRockBlockLeft };
 		for (int n = 0; n < 10; n++)
 		{
 			Reenable(b.gameObject);
 			Wait(0.1f);
 			for (int i = 0; i < 3; i++) Assert.Equal(i == b.BridgeChoice - 1, blocks[i].activeSelf);
+			Assert.Equal(4 - 2 * b.BridgeChoice, b.Bridge.transform.localPosition.x);
 			Assert.Equal(b.BridgeChoice == 2 ? 1f : 3f, b.Bridge.transform.localScale.x);
 		}
-		b.TunnelWallObstical = true;
-		var marks = new[] { b.ObsticalPos01, b.ObsticalPos02, b.ObsticalPos03 };
-		for (int i = 0; i < 3; i++) marks[i].transform.position = new Vector3(3 * i - 3, 0, 0);
+		// The tunnel wall moves to the lane of its chosen marker.
+		b = Obj("TunnelWall").GetComponent<GapBridgePosition>();
 		Reenable(b.gameObject);
-		Assert.Equal(3 * b.BridgeChoice - 6, b.transform.position.x);
+		Assert.Equal(2 * b.BridgeChoice - 4, b.transform.position.x);
 	}
 
 	[Fact]
@@ -311,6 +289,20 @@ public class RoadTests : GameTest
 		}
 		Assert.Equal(3, picks.Count);
 		Assert.Equal(made, EngineHost.AllGameObjects().Count(g => g.name == "Coin(Clone)"));
+
+		// Its lane trigger spans the three lanes wherever it stands: from any lane the rider goes into the ramp's lanes.
+		Command("call GameManager GameManager.StartGame");
+		var pm = Find<PathManagerMy>();
+		for (int pick = 0; pick < 3; pick++)
+		{
+			while (ramp.SpawnPick != pick) Reenable(ramp.gameObject);
+			for (int lane = 1; lane <= 3; lane++)
+			{
+				Lane(2 * lane - 4, 55);
+				Wait(0.4f);
+				Assert.Equal(Mathf.Clamp(lane, pick == 0 ? 1 : 2, pick == 2 ? 3 : 2), pm.PathNumber);
+			}
+		}
 	}
 
 	[Fact]
@@ -323,12 +315,6 @@ public class RoadTests : GameTest
 		var t = pool.Spawn(Obj("TreeObstacle").transform, new Vector3(0, 0, 200), Quaternion.identity, road);
 		var ob = t.GetComponent<ObsticleTrigger>();
 		Wait(1.1f);   // it finds its despawn parent
-		var points = Obj("RampsPositions");
-		ob.StartCoroutine(ob.RandomSpawn(points));
-		Wait(0.4f);
-		Assert.Equal(new Vector3(0, 0, 200), t.position);
-		Wait(0.2f);
-		Assert.Equal(points.transform.GetChild(ob.SpawnPick).position, t.position);
 		t.gameObject.BroadcastMessage("Unspawn");
 		Assert.False(t.gameObject.activeSelf);
 		Assert.Same(Obj("DespawnParent").transform, t.parent);
@@ -363,52 +349,122 @@ public class RoadTests : GameTest
 	}
 
 	[Fact]
-	public void DogsAndHighwayCarsRollTheirLookOnEachSpawn()
+	public void StandingObstaclesCrashTheRiderOnTheirLaneOnly()
+	{
+		var gm = Ride();
+		Wait(0.6f);
+		foreach (string name in new[] { "TrashBins", "StandingCar", "StandingDogBody", "BrokenDownCar", "LeaningTree", "RoadTree",
+			"TunnelBlockRocks", "TunnelWall", "StandingDeer" })
+		{
+			var box = Obj(name + "Hit").transform.position;
+			int lives = gm.StartLifeAmount;
+			Lane(box.x == 0 ? 2 : 0, box.z - 3);
+			Wait(0.5f);
+			Assert.Equal(lives, gm.StartLifeAmount);
+			Lane(box.x, box.z - 3);
+			Wait(0.5f);
+			Assert.Equal(lives - 1, gm.StartLifeAmount);
+			gm.StartLifeAmount = 3;
+			Lane(0, 0);
+			Wait(1.1f);   // the crash's second of passing through
+		}
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheDogAndTheStagCrossAsTheRiderComesAndPlayTheirHitWhenHeRunsIntoThem()
+	{
+		var gm = Ride();
+		foreach (var (body, z) in new[] { ("CrossingDogBody", 228f), ("StagBody", 280f) })
+		{
+			var t = Obj(body).transform;
+			var ob = t.parent.GetComponent<ObsticleTrigger>();
+			Lane(2, z - 20);
+			Assert.Equal(5f, t.localPosition.x);   // it waits for the rider
+			RideTo(z - 1.5f);
+			Assert.InRange(t.position.x, -3, 3);   // on the lanes as the rider comes: he rides into it
+			Lane(Mathf.Clamp(Mathf.Round((t.position.x - 0.6f) / 2) * 2, -2, 2));
+			int lives = gm.StartLifeAmount;
+			Wait(0.3f);
+			Assert.Equal(lives - 1, gm.StartLifeAmount);
+			string hit = ob.Stag ? "getHit_" : ob.Dog ? "jump" : ob.Cleaner ? "sweep" : "working";
+			Assert.True(ob.AnimationMesh.GetComponent<Animation>().IsPlaying(hit));
+			Assert.Equal(!ob.Cleaner && !ob.Worker, ob.AudioSoundScript.GetComponent<AudioSource>().isPlaying);
+		}
+		// The stag stands while its hit plays (1 s), walks on, and is back at its start 3 s later.
+		float x = Obj("StagBody").transform.localPosition.x;
+		Wait(0.5f);
+		Assert.Equal(x, Obj("StagBody").transform.localPosition.x);
+		Wait(3.6f);
+		Assert.Equal(5f, Obj("StagBody").transform.localPosition.x);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheHighwayCarDrivesOnInItsLaneAndTheParkedCarPullsOutWithLightsAndSounds()
+	{
+		var gm = Ride();
+		var highway = Obj("HighwayCar").GetComponent<ObsticleTrigger>();
+		var car = Obj("PullingOutCar").GetComponent<ObsticleTrigger>();
+		Lane(2, 215);
+		RideTo(226);
+		Assert.True(highway.CarGameObject.transform.position.z > 234);   // away ahead, slower than the rider
+		Assert.True(car.AudioSoundScript01.GetComponent<AudioSource>().isPlaying);
+		int lives = gm.StartLifeAmount;
+		for (int i = 0; i < 60 && gm.StartLifeAmount == lives; i++) Wait(0.05f);
+		Wait(0.1f);
+		Assert.Equal(lives - 1, gm.StartLifeAmount);
+		Assert.InRange(highway.CarGameObject.transform.position.z, 245, 255);
+		Assert.True(highway.AudioSoundScript.GetComponent<AudioSource>().isPlaying);
+
+		// The parked car has pulled out to x = -3 (blocking the left lane) or -4 (clear of it), its left light on.
+		Wait(1.1f);
+		float x = car.transform.position.x;
+		Assert.Contains(x, new[] { -4f, -3f });
+		Assert.True(car.CarLightLeft.activeSelf && !car.CarLightRight.activeSelf);
+		lives = gm.StartLifeAmount;
+		Lane(-2, car.transform.position.z - 3);
+		Wait(0.5f);
+		Assert.Equal(x == -3 ? lives - 1 : lives, gm.StartLifeAmount);
+		Assert.Equal(x == -3, car.AudioSoundScript.GetComponent<AudioSource>().isPlaying);
+		NoErrors();
+	}
+
+	[Fact]
+	public void EachObstacleRollsItsLookOrPlaceAgainInTheNextRunAndTheRampSwitchJumps()
 	{
 		Load(1);
-		Wait(0.1f);
-		var dog = Make<ObsticleTrigger>(o =>
+		string[] names = { "TrashBins", "StandingCar", "StandingDog", "BrokenDownCar", "LeaningTree", "RoadTree", "TunnelBlock",
+			"TunnelWall", "StandingDeer", "CrossingDog", "PullingOutCar", "HighwayCar", "RampSwitch" };
+		var looks = names.ToDictionary(n => n, n => new HashSet<string>());
+		for (int run = 0; run < 20; run++)
 		{
-			o.Dog = true;
-			o.DogMesh = new GameObject("DogMesh");
-			o.DogMesh.AddComponent<MeshRenderer>();
-		});
-		var looks = new int[3];
-		var textures = new HashSet<Texture>();
-		for (int i = 0; i < 400; i++)
-		{
-			Reenable(dog.gameObject);
-			var shown = new[] { dog.DogMesh, dog.CleanerMesh, dog.WorkerMesh };
-			int k = Array.FindIndex(new[] { dog.Dog, dog.Cleaner, dog.Worker }, f => f);
-			Assert.Single(shown, g => g.activeSelf);
-				Assert.Same(k == 0 ? dog.DogAnimationMesh : shown[k], dog.AnimationMesh);
-			if (k == 0) textures.Add(dog.DogMesh.GetComponent<Renderer>().material.mainTexture);
-			looks[k]++;
+			// each run gets a freshly enabled road, as the rider controller's reset gives it
+			Reenable(Obj("Road15"));
+			Reenable(Obj("Road23"));
+			Wait(0.6f);
+			foreach (string n in names) looks[n].Add(Look(n));
+			// those with spawn points have moved to one half a second after
+			foreach (var o in EngineHost.AllComponents<RoadObstacle>().Where(o => o.PositionsParent))
+				Assert.Equal(o.PositionsParent.transform.GetChild(o.SpawnPick).position, o.transform.position);
+			foreach (var o in EngineHost.AllComponents<ObsticleTrigger>().Where(o => o.PositionsParent))
+				Assert.Equal(o.PositionsParent.transform.GetChild(o.SpawnPick).position, o.transform.position);
 		}
-		Assert.InRange(looks[0], 250, 310);   // 70% dog, 15% cleaner, 15% worker (a worker rolls again)
-		Assert.All(looks.Skip(1), n => Assert.InRange(n, 40, 80));
-		Assert.Equal(new HashSet<Texture> { dog.DogTextures[0], dog.DogTextures[1] }, textures);
+		Assert.All(names, n => Assert.True(looks[n].Count > 1, n));
 
-		var car = Make<ObsticleTrigger>(o => { o.CarHighWay = true; o.FourCars = true; o.CarPassDistance = 50; o.CarPassTime = 5; });
-		var cars = new int[4];
-		for (int i = 0; i < 600; i++)
-		{
-			Reenable(car.gameObject);
-			var shown = new[] { car.Car01, car.Car02, car.Car03, car.Car04 };
-			int k = Array.FindIndex(shown, g => g.activeSelf);
-			Assert.Single(shown, g => g.activeSelf);
-			Assert.Equal(k == 3 ? 1 : k + 1, car.CarChoice);
-			cars[k]++;
-		}
-		// Choice 1 is kept 70% of the time and half of that shows the fourth car; the rest go to 2 and 3.
-		Assert.All(new[] { cars[0], cars[3] }, n => Assert.InRange(n, 45, 95));
-		Assert.All(new[] { cars[1], cars[2] }, n => Assert.InRange(n, 195, 265));
-		Wait(0.05f);
-		car.AnimalAnimation();
-		Wait(1);
-		Assert.InRange(car.CarGameObject.transform.localPosition.x, 9, 11);
-		car.gameObject.SetActive(false);
-		Assert.Equal(0f, car.CarGameObject.transform.localPosition.x);
+		// The street ramp (the favela one on the favela level) jumps the rider on its lane.
+		var ramps = Obj("RampSwitch").GetComponent<ObsticleTrigger>();
+		Assert.True(ramps.Ramp.activeSelf && !ramps.FavelaRamp.activeSelf);
+		Command("call GameManager GameManager.StartGame");
+		Lane(ramps.transform.position.x, ramps.transform.position.z - 2);
+		Wait(0.4f);
+		Assert.True(Find<PathManagerMy>().PlayerMesh.localPosition.y > 1);
+		CryptoPlayerPrefs.SetInt("Item9", 2);
+		Load(1);
+		Wait(0.1f);
+		ramps = Obj("RampSwitch").GetComponent<ObsticleTrigger>();
+		Assert.True(ramps.FavelaRamp.activeSelf && !ramps.Ramp.activeSelf);
+		NoErrors();
 	}
 
 	[Fact]

@@ -14,6 +14,9 @@ public class RunTests : GameTest
 		CryptoPlayerPrefs.SetInt("TutorialOn", 1);
 		save?.Invoke();
 		Load(1);
+		// these runs meet the ramp on the middle lane (it rolls a lane each time it is enabled)
+		var ramp = Find<RampsPosition>();
+		while (ramp.SpawnPick != 1) { ramp.gameObject.SetActive(false); ramp.gameObject.SetActive(true); }
 		Wait(3.5f);
 		Command("call GameManager GameManager.StartGame");
 		return Find<GameManager>();
@@ -38,7 +41,7 @@ public class RunTests : GameTest
 	{
 		for (int i = 0; i < 5 && !gm.GameOverTrue; i++) Crash();
 		Assert.True(gm.GameOverTrue);
-		Wait(0.6f);
+		for (int i = 0; i < 50 && !gm.SaveMeMenu.activeSelf; i++) Wait(0.1f);   // 2 s after the crash that ended it
 		Assert.True(gm.SaveMeMenu.activeSelf);
 	}
 

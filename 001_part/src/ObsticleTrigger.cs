@@ -220,6 +220,7 @@ public class ObsticleTrigger: MonoBehaviour {
 
 	public void OnEnable()
 	{
+		if (PositionsParent != null) StartCoroutine(RandomSpawn(PositionsParent));
 		
 		// randomize dog and cleaner
 		if (Dog || Cleaner || Worker) {

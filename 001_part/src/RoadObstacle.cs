@@ -123,6 +123,8 @@ public class RoadObstacle : MonoBehaviour
     
     public virtual void OnEnable()
     {
+        if (PositionsParent != null)
+            StartCoroutine_Auto(RandomSpawn(PositionsParent));
         if (Dog)
         {
             // Texture 0 is set first so a reused dog never keeps the texture from its previous
