@@ -42,7 +42,9 @@ public class RiderTests : GameTest
 	{
 		var (gm, pm) = StartRun();
 		var box = Obj("Player").GetComponent<Collider>();
-		pm.PerkRate = 1000;   // no perk in the way
+		pm.PerkRate = 1000;   // no perk in the way, and only the trees under test on the lanes
+		foreach (var o in new[] { "StandingDog", "BrokenDownCar", "LeaningTree", "RoadTree", "TunnelBlock", "TunnelWall", "StandingDeer" })
+			Obj(o).SetActive(false);
 		Wait(0.1f);
 		Assert.Equal("RideFast", Shadow());
 		Command("touch 500 240 300 240");

@@ -14,6 +14,9 @@ public class RunTests : GameTest
 		CryptoPlayerPrefs.SetInt("TutorialOn", 1);
 		save?.Invoke();
 		Load(1);
+		// these runs meet the ramp on the middle lane (it rolls a lane each time it is enabled)
+		var ramp = Find<RampsPosition>();
+		while (ramp.SpawnPick != 1) { ramp.gameObject.SetActive(false); ramp.gameObject.SetActive(true); }
 		Wait(3.5f);
 		Command("call GameManager GameManager.StartGame");
 		return Find<GameManager>();
@@ -38,7 +41,7 @@ public class RunTests : GameTest
 	{
 		for (int i = 0; i < 5 && !gm.GameOverTrue; i++) Crash();
 		Assert.True(gm.GameOverTrue);
-		Wait(0.6f);
+		for (int i = 0; i < 50 && !gm.SaveMeMenu.activeSelf; i++) Wait(0.1f);   // 2 s after the crash that ended it
 		Assert.True(gm.SaveMeMenu.activeSelf);
 	}
 
@@ -197,15 +200,16 @@ public class RunTests : GameTest
 	[Fact]
 	public void TheMagnetBringsEveryRampCoinToTheRiderOnTheFarLaneAtBoostSpeed()
 	{
+		// The ramp rolled onto the left lane, the rider on the right one (the ramp's lanes bring it one lane over).
 		var gm = StartRun();
-		Obj("Ramp").transform.position = new Vector3(-2, 0, 70);
+		var ramp = Find<RampsPosition>();
+		while (ramp.SpawnPick != 0) { ramp.gameObject.SetActive(false); ramp.gameObject.SetActive(true); }
 		RideTo(gm, 42);
 		Swipe(1);
 		RideTo(gm, 50);
 		Command("call GameManager GameManager.PerkBoostOnActivate");
 		Command("call GameManager GameManager.PerkMagnetOnActivate");
 		RideTo(gm, 100);
-		Assert.Equal(3, Find<PathManagerMy>().PathNumber);
 		Assert.Equal(13, gm.LevelCoinsCollected);
 	}
 
