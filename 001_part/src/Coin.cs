@@ -25,6 +25,8 @@ public class Coin : MonoBehaviour
 
 	private Transform player;
 
+	private Collider playerBox;
+
 	/// <summary>
 	/// A coin reused from the pool starts still, whatever it was doing when it went back.
 	/// </summary>
@@ -60,7 +62,10 @@ public class Coin : MonoBehaviour
 	public virtual void ActivatePerkMagnet()
 	{
 		if (player == null)
+		{
 			player = GameObject.FindWithTag("Player").transform;
+			playerBox = player.GetComponent<Collider>();
+		}
 		if (Vector3.Distance(transform.position, player.position) <= MagnetRange)
 			MagnetOn = true;
 	}
@@ -74,7 +79,7 @@ public class Coin : MonoBehaviour
 	{
 		// towards the middle of the rider's box, which rises with a jump
 		if (MagnetOn && !Paused)
-			transform.position = Vector3.MoveTowards(transform.position, player.position + player.GetComponent<Collider>().center, MagnetSpeed * Time.deltaTime);
+			transform.position = Vector3.MoveTowards(transform.position, player.position + playerBox.center, MagnetSpeed * Time.deltaTime);
 	}
 
 	public virtual void PauseSprite()
