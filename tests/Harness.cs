@@ -57,6 +57,16 @@ public abstract class GameTest : IDisposable
 
 	protected void NoErrors() => Assert.DoesNotContain("Error:", Log);
 
+	/// <summary>Crashes into a tree every 1.5 s until the run is over (five times at most).</summary>
+	protected static void CrashUntilOver(GameManager gm)
+	{
+		for (int i = 0; i < 5 && !gm.GameOverTrue; i++)
+		{
+			Command("call GameManager GameManager.GameOver Tree");
+			Wait(1.5f);
+		}
+	}
+
 	/// <summary>The first component of type T in the scene, on an active or inactive object.</summary>
 	protected static T Find<T>() where T : Component =>
 		EngineHost.AllGameObjects().Select(g => g.GetComponent<T>()).First(c => c != null);

@@ -311,11 +311,7 @@ public class MenuFlowTests : GameTest
 		var gm = Gm;
 		StartRun();
 		Wait(2.5f);
-		for (int i = 0; i < 4; i++)
-		{
-			Command("call GameManager GameManager.GameOver Tree");
-			Wait(1.5f);
-		}
+		CrashUntilOver(gm);
 		Assert.True(gm.GameOverTrue);
 		Wait(1);
 		Assert.True(Shown("SaveMeMenu"));
@@ -380,11 +376,7 @@ public class MenuFlowTests : GameTest
 		StartRun();
 		Wait(3);
 		int money = gm.Money;
-		for (int i = 0; i < 4; i++)
-		{
-			Command("call GameManager GameManager.GameOver Tree");
-			Wait(1.5f);
-		}
+		CrashUntilOver(gm);
 		Assert.True(gm.GameOverTrue);
 		Wait(3);
 		Assert.True(gm.SavePressed);
@@ -400,11 +392,7 @@ public class MenuFlowTests : GameTest
 		Command("call GameManager GameManager.GameOverQuit");
 		StartRun();
 		Wait(3);
-		for (int i = 0; i < 4 && !gm.GameOverTrue; i++)
-		{
-			Command("call GameManager GameManager.GameOver Tree");
-			Wait(1.5f);
-		}
+		CrashUntilOver(gm);
 		Wait(3);
 		Assert.True(Shown("SaveMeMenu"));
 		Assert.False(gm.SavePressed);

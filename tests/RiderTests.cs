@@ -114,11 +114,7 @@ public class RiderTests : GameTest
 		Assert.Empty(RampCoins());
 
 		// Game over, the game-over screen: the ramp lays its coins again for the next run ...
-		for (int i = 0; i < 5 && !gm.GameOverTrue; i++)
-		{
-			Command("call GameManager GameManager.GameOver Tree");
-			Wait(1.5f);
-		}
+		CrashUntilOver(gm);
 		Wait(1);
 		Command("call GameManager GameManager.QuitFromGameOver");
 		Wait(0.6f);

@@ -39,7 +39,7 @@ public class RunTests : GameTest
 	/// <summary>Crashes until the lives are gone and the run is over, then waits for the revive offer.</summary>
 	static void CrashToGameOver(GameManager gm)
 	{
-		for (int i = 0; i < 5 && !gm.GameOverTrue; i++) Crash();
+		CrashUntilOver(gm);
 		Assert.True(gm.GameOverTrue);
 		for (int i = 0; i < 50 && !gm.SaveMeMenu.activeSelf; i++) Wait(0.1f);   // 2 s after the crash that ended it
 		Assert.True(gm.SaveMeMenu.activeSelf);
