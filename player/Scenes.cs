@@ -411,6 +411,7 @@ public static class Scenes
 		{
 			var c = Item(gm.GoldMainPanel, gm, b, 7, i, "CoinPack" + (i + 1), packCoins[i] + " Coins", packPrices[i]);
 			c.CoinsValue = packCoins[i];
+			c.ItemPriceTextUI.text = packPrices[i].ToString();
 		}
 		for (int i = 1; i <= 6; i++) Go("BuyGold0" + i, gm.GoldMainPanel);
 		Go("WatchVideo", gm.GoldMainPanel);
@@ -450,13 +451,11 @@ public static class Scenes
 		s.ItemName = itemName;
 		s.ItemPrice = price;
 		s.UnlockLevel = unlockLevel;
-		s.Upgradable = type == 5 || type == 6;
 		s.Coins = type == 7;
-		s.manager = gm;
 		s.ItemsBroadcaster = b;
 		s.ItemPriceTextUI = Label(objectName + " price", g, "");
 		s.ItemUnlockScoreTextUI = Label(objectName + " unlock", g, unlockLevel > 1 ? "Level " + unlockLevel : " ");
-		if (s.Upgradable)
+		if (type == 5 || type == 6)
 		{
 			s.ItemUpgradePriceTextUI = Label(objectName + " upgrade price", g, "");
 			s.ItemUpgradeTextUI = Label(objectName + " rank", g, "");

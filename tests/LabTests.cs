@@ -22,10 +22,10 @@ public class LabTests : GameTest
 		var birds = Obj("ParticlesBirds");
 		var rider = Obj("RiderA").transform;
 
-		// W: a road is picked (never the last slot), the rider turns white; no tree yet, so the required unspawn errs.
+		// W: a road is picked, the rider turns white; no tree yet, so the required unspawn errs.
 		Command("key W");
 		int pick = roads.RoadPick;
-		Assert.InRange(pick, 0, FirstRoads.Length - 2);
+		Assert.InRange(pick, 0, FirstRoads.Length - 1);
 		Assert.Equal(FirstRoads[pick], roads.RoadIndex);
 		Assert.All(mats.materials, m => Assert.Equal(new Color(1, 1, 1, 1), m.GetColor("_Color")));
 		Assert.Contains("Error: SendMessage UnspawnObstical has no receiver", Log);
@@ -62,6 +62,9 @@ public class LabTests : GameTest
 		Assert.Equal(before, Trees().Length);
 		Assert.Equal(1, pool.childCount);
 		Assert.True(pool.GetChild(0).gameObject.activeInHierarchy);
+
+		// Any road can come up, the last one too.
+		Assert.Contains(FirstRoads.Last(), Enumerable.Range(0, 60).Select(i => { Command("key W"); return roads.RoadIndex; }));
 	}
 
 	[Fact]

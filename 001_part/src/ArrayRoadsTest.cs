@@ -68,7 +68,7 @@ public class ArrayRoadsTest : MonoBehaviour
 		print(RoadsIndexArray.length);
 		RoadsIndexArray = new Array((object)15, (object)16, (object)19, (object)21, (object)22, (object)28, (object)29, (object)31, (object)32);
 		RoadsIndexLength = RoadsIndexArray.length;
-		RoadPick = UnityEngine.Random.Range(0, RoadsIndexLength - 1);
+		RoadPick = UnityEngine.Random.Range(0, RoadsIndexLength);
 		// The array holds boxed objects, so every entry has to be an int.
 		RoadsIndexPick = RuntimeServices.UnboxInt32(RoadsIndexArray[RoadPick]);
 		if (RoadsIndexLength == 1)

@@ -270,6 +270,8 @@ public class ShopItem : MonoBehaviour
 		}
 				
     	this.myAudio = (AudioSource)this.GetComponent(typeof(AudioSource));
+		// OnEnable comes before Start and reads the type flags, the Upgradable override and the manager.
+		this.Start();
 		}
 	
 	/// <summary>
