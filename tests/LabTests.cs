@@ -234,18 +234,22 @@ public class LabTests : GameTest
 			Assert.All(inRow, t => Assert.Contains(t.transform.position.x, new[] { -2f, 0f, 2f }));
 			Assert.Equal(inRow.Length, inRow.Select(t => t.transform.position.x).Distinct().Count());
 		}
+		// A row of two points after a row of three: the second tree still takes one of the two.
+		UnityEngine.Object.Destroy(Obj("Positions04").transform.GetChild(2).gameObject);
+		for (int i = 0; i < 30; i++)
+			foreach (string row in new[] { "Positions01", "Positions04" }) { Command("call testArray testArray.SpawnFromPointsPosition " + row); Wait(0.05f); }
+		NoErrors();
 		// invok schedules the coroutine method by name, which then never runs as a coroutine: nothing more spawns.
 		int trees = Trees().Length;
 		Command("call testArray testArray.invok");
 		Wait(3f);
 		Assert.Equal(trees, Trees().Length);
 
-		// The arrow: gravity each frame against quadratic drag, it settles at about 21.5 a second, pointing down.
+		// The arrow: gravity a second against quadratic drag, it nears sqrt(9.81 / 0.01) = 31.3 a second, pointing down.
 		var arrow = Find<arrowmotion>();
-		Assert.Equal(21.5f, arrow.velocity.magnitude, 0);
-		Assert.True(arrow.velocity.y < -21);
+		Assert.InRange(arrow.velocity.magnitude, 30.5f, 31.33f);
 		Assert.True(arrow.transform.forward.y < -0.99f);
-		Assert.InRange(arrow.transform.position.z, 0.1f, 2f);
+		Assert.InRange(arrow.transform.position.z, 40f, 50f);
 
 		// The central controller's tutorial triggers hide and show.
 		var cc = Find<CentralController>();

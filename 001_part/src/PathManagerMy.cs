@@ -710,8 +710,7 @@ public class PathManagerMy : MonoBehaviour
 
 	public virtual void InTunnelRoadFalse()
 	{
-		Wind.PlayWindSound();
 		if (SoundOn)
-			Wind.GetComponent<AudioSource>().Play();
+			Wind.PlayWindSound();
 	}
 }

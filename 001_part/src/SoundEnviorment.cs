@@ -24,6 +24,7 @@ public class SoundEnviorment : MonoBehaviour
 		myAudio.clip = WindSounds[UnityEngine.Random.Range(0, Extensions.get_length(WindSounds))];
 		myAudio.loop = true;
 		myAudio.volume = 0.3f;
+		myAudio.Play();
 	}
 
 	public virtual void StopSound()

@@ -102,6 +102,7 @@ public class testArray : MonoBehaviour
 		// When this object is inactive, nothing spawns and the coroutine ends at once.
 		if (gameObject.activeInHierarchy == true) {
 			SpawnPointsArray = new Transform[(SpawnPointsParent.transform.childCount)];
+			SpawnPointsArrayNumbers.Clear ();
 			for (int i = 0; i < SpawnPointsParent.transform.childCount; i++) {
 				SpawnPointsArray [i] = SpawnPointsParent.transform.GetChild (i).transform;
 				SpawnPointsArrayNumbers [i] = i;
