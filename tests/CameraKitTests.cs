@@ -404,7 +404,7 @@ public class CameraKitTests : GameTest
 		Assert.True(Vector3.Angle(mover.position - sign.position, sign.forward) < 3f);
 		Vector3 flat = cam.position - board.position;
 		flat.y = 0;
-		Near(flat.normalized, board.forward);
+		Near(flat.normalized, board.forward);     // turned in Update, where Camera.current is null
 		Near(Vector3.right, T("Windmill").forward);
 		Command("get River Renderer.materials");
 		Assert.Contains("[RiverTop (color RGBA(1.000, 1.000, 1.000, 1.000), texture null, offset (0.5, 0.0)), RiverBottom", Log);

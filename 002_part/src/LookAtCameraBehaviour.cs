@@ -11,10 +11,10 @@ public class LookAtCameraBehaviour : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Camera.current can be null outside rendering.
-        if (Camera.current == null)
+        // Camera.main is null when no enabled camera is tagged MainCamera.
+        if (Camera.main == null)
             return;
         // Keeps its own height, so the object only turns around its vertical axis.
-        transform.LookAt(new Vector3(Camera.current.transform.position.x, transform.position.y, Camera.current.transform.position.z));
+        transform.LookAt(new Vector3(Camera.main.transform.position.x, transform.position.y, Camera.main.transform.position.z));
     }
 }

@@ -174,7 +174,8 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
 		public static Camera main => EngineHost.AllComponents<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera");
-		public static Camera current => main;
+		// The camera now rendering; set only in rendering callbacks, which nothing here runs, so null in Update.
+		public static Camera current => null;
 		// Camera-space point at depth 1 under a screen position.
 		Vector3 Local(Vector3 p)
 		{
