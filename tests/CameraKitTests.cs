@@ -103,6 +103,10 @@ public class CameraKitTests : GameTest
 			Near(-offset, cam.forward);
 			Assert.Equal(mode, dyn.GetCameraMode());
 		}
+		tower.rotation = Quaternion.Euler(30, 90, 45);     // ManualRelative with roll and pitch too
+		dyn.SetCameraMode(Mode.ManualRelative);
+		Step();
+		Near(at + 10 * (tower.rotation * manual), cam.position);     // still out of frame
 		NoErrors();
 	}
 

@@ -358,10 +358,10 @@ public class DynamicCamera : MonoBehaviour
         transform.position = modeSettings.manualAngle;      //Move to the desired position
         transform.rotation = Quaternion.identity;           //Ensure no rotation in space
         // Rotations go around the world origin, so a unit offset turns into one in the target's
-        // frame. Order z, x, y applies the target's Euler angles one at a time.
-        transform.RotateAround(Vector3.zero, transform.forward, GetPrimaryTarget().eulerAngles.z);   //Rotate around the target
-        transform.RotateAround(Vector3.zero, transform.right, GetPrimaryTarget().eulerAngles.x);
-        transform.RotateAround(Vector3.zero, transform.up, GetPrimaryTarget().eulerAngles.y);
+        // frame. Order z, x, y about the world axes applies the target's Euler angles one at a time.
+        transform.RotateAround(Vector3.zero, Vector3.forward, GetPrimaryTarget().eulerAngles.z);   //Rotate around the target
+        transform.RotateAround(Vector3.zero, Vector3.right, GetPrimaryTarget().eulerAngles.x);
+        transform.RotateAround(Vector3.zero, Vector3.up, GetPrimaryTarget().eulerAngles.y);
         
         relativeManual = transform.position;                //Success
 
