@@ -219,9 +219,10 @@ public class CameraKitTests : GameTest
 		Near((start + ideal) / 2, cam.position);
 
 		cam.position = start;
-		dyn.SetCameraApproach(DynamicCamera.MoveMode.Angular);     // slerp about the world origin
+		dyn.SetCameraApproach(DynamicCamera.MoveMode.Angular);     // slerp about the tower
 		Step();
-		Near((start.normalized + ideal.normalized).normalized * (start.magnitude + ideal.magnitude) / 2, cam.position);
+		Vector3 a = start - tower.position, b = ideal - tower.position;
+		Near(tower.position + (a.normalized + b.normalized).normalized * (a.magnitude + b.magnitude) / 2, cam.position);
 	}
 
 	[Fact]

@@ -93,9 +93,8 @@ public class DynamicCamera : MonoBehaviour
     void FixedUpdate()                                  //fixed update rate based on physics engine, standard in Unity
     {                                                   //Should not be distributed by Time.deltaTime, as FPS is commonly goes above 60
         if (mainTarget == null) return;                 //Must have a target to look at
-        // A Transform compared with this MonoBehaviour is a comparison of different objects, so
-        // this branch only logs and returns; mainTarget is left as it is.
-        if (mainTarget == this)                         //DynamicCamera cannot look at itself
+        // This branch only logs and returns; mainTarget is left as it is.
+        if (mainTarget == this.transform)               //DynamicCamera cannot look at itself
         {                                               //Continue on even if broken so inspector does not also break
             Debug.Log("Warning: The camera can not look at itself. Resetting Main Target to null");
             return;
@@ -784,9 +783,8 @@ public class DynamicCamera : MonoBehaviour
     }
     private void AngularApproach()      //Angular interpolation of positions
     {
-        // Slerp on positions interpolates direction and length about the world origin, not about
-        // the target.
-        transform.position = Vector3.Slerp(transform.position, idealPosition, movementSettings.moveSpeed * Time.deltaTime);
+        // Slerp on the offsets from the target interpolates direction and length about the target.
+        transform.position = mainTarget.position + Vector3.Slerp(transform.position - mainTarget.position, idealPosition - mainTarget.position, movementSettings.moveSpeed * Time.deltaTime);
     }
     private void InstantApproach()      //Always move to the ideal position
     {
