@@ -246,15 +246,16 @@ public class CameraKitTests : GameTest
 		dyn.SetMinimumDistance(7);
 		Assert.Equal(3f, dyn.GetLowerDerivation());
 		dyn.SetMinimumDistance(-1);
-		Assert.Equal(0f, dyn.GetLowerDerivation());
-		dyn.SetMinimumDistance(12);
 		Assert.Equal(10f, dyn.GetLowerDerivation());
 		Assert.Equal(0f, dyn.GetMinimumDistance());
+		dyn.SetMinimumDistance(12);
+		Assert.Equal(0f, dyn.GetLowerDerivation());
+		Assert.Equal(10f, dyn.GetMinimumDistance());
 		dyn.SetMaximumDistance(15);
 		Assert.Equal(5f, dyn.GetUpperDerivation());
 		dyn.SetMaximumDistance(8);
-		Assert.Equal(10f, dyn.GetUpperDerivation());
-		Assert.Equal(20f, dyn.GetMaximumDistance());
+		Assert.Equal(0f, dyn.GetUpperDerivation());
+		Assert.Equal(10f, dyn.GetMaximumDistance());
 	}
 
 	// ---------- job 20: TargetToggle and TrackingToggle ----------

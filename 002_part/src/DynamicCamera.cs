@@ -630,8 +630,8 @@ public class DynamicCamera : MonoBehaviour
     {
         if(d<0)
         {
-            Debug.Log("Warning: Requested distance is below zero. Setting lower derivation to zero.");
-            SetLowerDerivation(0f);
+            Debug.Log("Warning: Requested distance is below zero. Setting lower derivation to ideal distance.");
+            SetLowerDerivation(GetIdealDistance());
             return;
         }
         // The requested minimum turns into a lower derivation. Example: ideal 10 and minimum 7
@@ -639,12 +639,12 @@ public class DynamicCamera : MonoBehaviour
         float temp = GetIdealDistance() - d;
         if(temp < 0f)
         {
-            Debug.Log("Warning: Requested distance greater than ideal distance. Setting lower derivation to ideal distance.");
-            SetLowerDerivation(GetIdealDistance());
+            Debug.Log("Warning: Requested distance greater than ideal distance. Setting lower derivation to zero.");
+            SetLowerDerivation(0f);
         }
         
         // Also runs after the branch above; a negative temp is then refused by SetLowerDerivation,
-        // so the ideal-distance value from the branch remains.
+        // so the zero from the branch remains.
         SetLowerDerivation(temp);
     }
     public float GetMinimumDistance()
@@ -654,12 +654,12 @@ public class DynamicCamera : MonoBehaviour
     }
     public void SetMaximumDistance(float d)
     {
-        // Example: ideal 10 and a requested maximum of 8 sets upper derivation to 10, so the
-        // maximum becomes 20.
+        // Example: ideal 10 and a requested maximum of 8 sets upper derivation to 0, so the
+        // maximum becomes 10.
         if(d < GetIdealDistance())
         {
-            Debug.Log("Warning: Requested distance is below ideal distance. Setting upper derivation to equal ideal distance.");
-            SetUpperDerivation(GetIdealDistance());
+            Debug.Log("Warning: Requested distance is below ideal distance. Setting upper derivation to zero.");
+            SetUpperDerivation(0f);
             return;
         }
         // Example: ideal 10 and maximum 15 give an upper derivation of 5.
