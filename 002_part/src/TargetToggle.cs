@@ -166,9 +166,8 @@ public class TargetToggle : MonoBehaviour
         {
             Debug.Log("Discoved and removed null in target list");
             targets.RemoveAt(currentTarget);            //Remove null from list
-            // Mirrors NextTarget: stepping forward then back lands on the entry before the removed
-            // one.
-            currentTarget++;                            //So list does not "skip" an element
+            // The index stays: the entry before the removed one keeps its slot, so stepping back
+            // lands on it and the list does not "skip" an element.
 
             if (currentTarget >= targets.Count)                       //If past the end of the list
             {

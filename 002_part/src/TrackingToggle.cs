@@ -156,7 +156,6 @@ public class TrackingToggle : MonoBehaviour {
         if (trackingTargets[currentTarget] == null) {
             Debug.Log("Discoved and removed null in target list");
             trackingTargets.RemoveAt(currentTarget);
-            currentTarget++;
             if (currentTarget >= trackingTargets.Count) currentTarget = 0;
             PreviousTarget();
         }
