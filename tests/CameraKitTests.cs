@@ -103,6 +103,10 @@ public class CameraKitTests : GameTest
 			Near(-offset, cam.forward);
 			Assert.Equal(mode, dyn.GetCameraMode());
 		}
+		tower.rotation = Quaternion.Euler(30, 90, 45);     // ManualRelative with roll and pitch too
+		dyn.SetCameraMode(Mode.ManualRelative);
+		Step();
+		Near(at + 10 * (tower.rotation * manual), cam.position);     // still out of frame
 		NoErrors();
 	}
 
@@ -215,9 +219,10 @@ public class CameraKitTests : GameTest
 		Near((start + ideal) / 2, cam.position);
 
 		cam.position = start;
-		dyn.SetCameraApproach(DynamicCamera.MoveMode.Angular);     // slerp about the world origin
+		dyn.SetCameraApproach(DynamicCamera.MoveMode.Angular);     // slerp about the tower
 		Step();
-		Near((start.normalized + ideal.normalized).normalized * (start.magnitude + ideal.magnitude) / 2, cam.position);
+		Vector3 a = start - tower.position, b = ideal - tower.position;
+		Near(tower.position + (a.normalized + b.normalized).normalized * (a.magnitude + b.magnitude) / 2, cam.position);
 	}
 
 	[Fact]
@@ -241,15 +246,16 @@ public class CameraKitTests : GameTest
 		dyn.SetMinimumDistance(7);
 		Assert.Equal(3f, dyn.GetLowerDerivation());
 		dyn.SetMinimumDistance(-1);
-		Assert.Equal(0f, dyn.GetLowerDerivation());
-		dyn.SetMinimumDistance(12);
 		Assert.Equal(10f, dyn.GetLowerDerivation());
 		Assert.Equal(0f, dyn.GetMinimumDistance());
+		dyn.SetMinimumDistance(12);
+		Assert.Equal(0f, dyn.GetLowerDerivation());
+		Assert.Equal(10f, dyn.GetMinimumDistance());
 		dyn.SetMaximumDistance(15);
 		Assert.Equal(5f, dyn.GetUpperDerivation());
 		dyn.SetMaximumDistance(8);
-		Assert.Equal(10f, dyn.GetUpperDerivation());
-		Assert.Equal(20f, dyn.GetMaximumDistance());
+		Assert.Equal(0f, dyn.GetUpperDerivation());
+		Assert.Equal(10f, dyn.GetMaximumDistance());
 	}
 
 	// ---------- job 20: TargetToggle and TrackingToggle ----------
@@ -404,7 +410,7 @@ public class CameraKitTests : GameTest
 		Assert.True(Vector3.Angle(mover.position - sign.position, sign.forward) < 3f);
 		Vector3 flat = cam.position - board.position;
 		flat.y = 0;
-		Near(flat.normalized, board.forward);
+		Near(flat.normalized, board.forward);     // turned in Update, where Camera.current is null
 		Near(Vector3.right, T("Windmill").forward);
 		Command("get River Renderer.materials");
 		Assert.Contains("[RiverTop (color RGBA(1.000, 1.000, 1.000, 1.000), texture null, offset (0.5, 0.0)), RiverBottom", Log);

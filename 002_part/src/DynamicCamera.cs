@@ -93,9 +93,8 @@ public class DynamicCamera : MonoBehaviour
     void FixedUpdate()                                  //fixed update rate based on physics engine, standard in Unity
     {                                                   //Should not be distributed by Time.deltaTime, as FPS is commonly goes above 60
         if (mainTarget == null) return;                 //Must have a target to look at
-        // A Transform compared with this MonoBehaviour is a comparison of different objects, so
-        // this branch only logs and returns; mainTarget is left as it is.
-        if (mainTarget == this)                         //DynamicCamera cannot look at itself
+        // This branch only logs and returns; mainTarget is left as it is.
+        if (mainTarget == this.transform)               //DynamicCamera cannot look at itself
         {                                               //Continue on even if broken so inspector does not also break
             Debug.Log("Warning: The camera can not look at itself. Resetting Main Target to null");
             return;
@@ -358,10 +357,10 @@ public class DynamicCamera : MonoBehaviour
         transform.position = modeSettings.manualAngle;      //Move to the desired position
         transform.rotation = Quaternion.identity;           //Ensure no rotation in space
         // Rotations go around the world origin, so a unit offset turns into one in the target's
-        // frame. Order z, x, y applies the target's Euler angles one at a time.
-        transform.RotateAround(Vector3.zero, transform.forward, GetPrimaryTarget().eulerAngles.z);   //Rotate around the target
-        transform.RotateAround(Vector3.zero, transform.right, GetPrimaryTarget().eulerAngles.x);
-        transform.RotateAround(Vector3.zero, transform.up, GetPrimaryTarget().eulerAngles.y);
+        // frame. Order z, x, y about the world axes applies the target's Euler angles one at a time.
+        transform.RotateAround(Vector3.zero, Vector3.forward, GetPrimaryTarget().eulerAngles.z);   //Rotate around the target
+        transform.RotateAround(Vector3.zero, Vector3.right, GetPrimaryTarget().eulerAngles.x);
+        transform.RotateAround(Vector3.zero, Vector3.up, GetPrimaryTarget().eulerAngles.y);
         
         relativeManual = transform.position;                //Success
 
@@ -631,8 +630,8 @@ public class DynamicCamera : MonoBehaviour
     {
         if(d<0)
         {
-            Debug.Log("Warning: Requested distance is below zero. Setting lower derivation to zero.");
-            SetLowerDerivation(0f);
+            Debug.Log("Warning: Requested distance is below zero. Setting lower derivation to ideal distance.");
+            SetLowerDerivation(GetIdealDistance());
             return;
         }
         // The requested minimum turns into a lower derivation. Example: ideal 10 and minimum 7
@@ -640,12 +639,12 @@ public class DynamicCamera : MonoBehaviour
         float temp = GetIdealDistance() - d;
         if(temp < 0f)
         {
-            Debug.Log("Warning: Requested distance greater than ideal distance. Setting lower derivation to ideal distance.");
-            SetLowerDerivation(GetIdealDistance());
+            Debug.Log("Warning: Requested distance greater than ideal distance. Setting lower derivation to zero.");
+            SetLowerDerivation(0f);
         }
         
         // Also runs after the branch above; a negative temp is then refused by SetLowerDerivation,
-        // so the ideal-distance value from the branch remains.
+        // so the zero from the branch remains.
         SetLowerDerivation(temp);
     }
     public float GetMinimumDistance()
@@ -655,12 +654,12 @@ public class DynamicCamera : MonoBehaviour
     }
     public void SetMaximumDistance(float d)
     {
-        // Example: ideal 10 and a requested maximum of 8 sets upper derivation to 10, so the
-        // maximum becomes 20.
+        // Example: ideal 10 and a requested maximum of 8 sets upper derivation to 0, so the
+        // maximum becomes 10.
         if(d < GetIdealDistance())
         {
-            Debug.Log("Warning: Requested distance is below ideal distance. Setting upper derivation to equal ideal distance.");
-            SetUpperDerivation(GetIdealDistance());
+            Debug.Log("Warning: Requested distance is below ideal distance. Setting upper derivation to zero.");
+            SetUpperDerivation(0f);
             return;
         }
         // Example: ideal 10 and maximum 15 give an upper derivation of 5.
@@ -784,9 +783,8 @@ public class DynamicCamera : MonoBehaviour
     }
     private void AngularApproach()      //Angular interpolation of positions
     {
-        // Slerp on positions interpolates direction and length about the world origin, not about
-        // the target.
-        transform.position = Vector3.Slerp(transform.position, idealPosition, movementSettings.moveSpeed * Time.deltaTime);
+        // Slerp on the offsets from the target interpolates direction and length about the target.
+        transform.position = mainTarget.position + Vector3.Slerp(transform.position - mainTarget.position, idealPosition - mainTarget.position, movementSettings.moveSpeed * Time.deltaTime);
     }
     private void InstantApproach()      //Always move to the ideal position
     {
