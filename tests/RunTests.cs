@@ -194,6 +194,13 @@ public class RunTests : GameTest
 		Assert.False(gm.BoostOn || gm.PerkOnCantDie || pm.StopColliding);
 		Wait(1.1f);
 		Assert.Equal(10f, move.speed);
+
+		// Invisibility taken while a magnet lasts still guards the rider when the magnet ends.
+		Command("call GameManager GameManager.PerkMagnetOnActivate");
+		Wait(2f);
+		Command("call GameManager GameManager.PerkInvesibiltyOnActivate");
+		Wait(3.2f);
+		Assert.True(gm.InvesibiltyOn && gm.PerkOnCantDie && !gm.PerkMagnet);
 		NoErrors();
 	}
 

@@ -2675,7 +2675,8 @@ if(ShowTutorial == -1){
 	
 	/// <summary>
 	/// Starting one perk hides the other perk icons and clears their flags. Their timers keep
-	/// running, though, and still reset shared flags when they finish.
+	/// running, though, and still reset shared flags when they finish; the rider stays unhurt while
+	/// a shield, invisibility or boost is on.
 	/// </summary>
 	public virtual IEnumerator  PerkMagnetOn ( int PerkMagnetTime  ){
 		PerkMagnet = true;
@@ -2695,7 +2696,7 @@ if(ShowTutorial == -1){
 
 		HidePerksImage();
 		PerkMagnet = false;
-		PerkOnCantDie = false;
+		PerkOnCantDie = ShieldOn || InvesibiltyOn || BoostOn;
 		PManager.PerkActive = false;
 	}
 	
@@ -2723,7 +2724,7 @@ if(ShowTutorial == -1){
 
 		HidePerksImage();
 		ShieldOn = false;
-		PerkOnCantDie = false;
+		PerkOnCantDie = InvesibiltyOn || BoostOn;
 		PManager.PerkActive = false;
 		
 	}
@@ -2751,7 +2752,7 @@ if(ShowTutorial == -1){
 		yield return new WaitForSeconds(3);
 
 		InvesibiltyOn = false;
-		PerkOnCantDie = false;
+		PerkOnCantDie = ShieldOn || BoostOn;
 		PManager.PerkActive = false;
 		HidePerksImage();
 	}
@@ -2820,7 +2821,7 @@ if(ShowTutorial == -1){
 		yield return new WaitForSeconds(5);
 		
 		BoostOn = false;
-		PerkOnCantDie = false;
+		PerkOnCantDie = ShieldOn || InvesibiltyOn;
 		PManager.PerkActive = false;
 		
 
