@@ -645,8 +645,8 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Same toggle scheme as SoundTurnOn. Turning the tutorial on also clears the desert and favela
-	/// flags, so the tutorial always uses the forest setup.
+	/// Same toggle scheme as SoundTurnOn. Turning the tutorial on also sets the forest flag and clears
+	/// the desert and favela flags, so the tutorial always uses the forest setup.
 	/// </summary>
 	public virtual void  ToggleTutorialOn (){
 		ToggleTutorial = ToggleTutorial - 1;//Screen Tutorial on
@@ -663,6 +663,7 @@ public class GameManager : MonoBehaviour
 			RoadParent23.BroadcastTutorialOff();
 		}
 		if (ToggleTutorial <= -1) {
+			ForestLevel = true;
 			DesertLevel = false;
 			FavelaLevel = false;
 			TutorialOn = true;
@@ -681,12 +682,12 @@ public class GameManager : MonoBehaviour
 	//---------buttons sound--
 	public virtual IEnumerator  PlayButtonSound (){
 		// Both button sounds share one 0.5 s lock, so rapid taps play at most one click per half
-		// second.
+		// second; only the tap that took the lock releases it.
 		if (ButtonSoundPlaying == false) {
 			ButtonSoundPlaying = true;
 			if (SoundOn == true)
 				AudioSource.PlayClipAtPoint(ButtonSound, Camera.main.transform.position);
-		}
+		} else yield break;
 		yield return new WaitForSeconds(0.5f);
 		ButtonSoundPlaying = false;
 	}
@@ -696,7 +697,7 @@ public class GameManager : MonoBehaviour
 			ButtonSoundPlaying = true;
 			if (SoundOn == true)
 				AudioSource.PlayClipAtPoint(ButtonBackSound, Camera.main.transform.position);
-		}
+		} else yield break;
 		yield return new WaitForSeconds(0.5f);
 		ButtonSoundPlaying = false;
 	}
@@ -1581,6 +1582,7 @@ if(ShowTutorial == -1){
 
 	public virtual IEnumerator  FadeFromBlack (){
 		blackScreenGO.SetActive(true);
+		FadeScreen.CrossFadeAlpha(1, 0, false);
 				
 		if (DesertLevel == true)
 			RenderSettings.skybox = SkyBoxDesert;
@@ -2103,11 +2105,13 @@ if(ShowTutorial == -1){
 		CryptoPlayerPrefs.SetInt("Coins", Coins);
 		StartCoroutine(ReportScore());
 
+		OverallDistance = CryptoPlayerPrefs.GetInt("OverallDistance");
 		OverallDistance += LevelDistance;
 		CryptoPlayerPrefs.SetInt("OverallDistance", OverallDistance);//for save
 		
 		
 		
+		OverallScore = CryptoPlayerPrefs.GetInt("OverallScore");
 		OverallScore += LevelScore;
 		CryptoPlayerPrefs.SetInt("OverallScore", OverallScore);//for save
 		
@@ -2649,6 +2653,7 @@ if(ShowTutorial == -1){
 		InvesibiltyOn = false;
 		BoostOn = false;
 		PerkOnCantDie = false;
+		CoinDoublerOn = false;
 	}
 
 	public virtual void  HidePerksImage (){
@@ -2683,6 +2688,7 @@ if(ShowTutorial == -1){
 		HidePerksImage();
 		PerkMagnetImage.SetActive(true);
 		PerkMagnetImageUI.fillAmount = 1.0f;
+		LeanTween.cancel(gameObject);
 		LeanTween.value(gameObject, FillAmount, 0, 1, PerkMagnetTime).setEase(LeanTweenType.linear).setOnComplete(StopFill);
 		ShieldOn = false;
 		InvesibiltyOn = false;
@@ -2711,6 +2717,7 @@ if(ShowTutorial == -1){
 		PerkShieldImage.SetActive(true);
 			
 		PerkShieldImageUI.fillAmount = 1.0f;
+		LeanTween.cancel(gameObject);
 		LeanTween.value(gameObject, FillAmount, 0, 1, PerkShieldTime).setEase(LeanTweenType.linear).setOnComplete(StopFill);
 		InvesibiltyOn = false;
 		BoostOn = false;
@@ -2739,6 +2746,7 @@ if(ShowTutorial == -1){
 		PerkBoostImageBlur.SetActive(true);
 
 		PerkBoostImageUI.fillAmount = 1.0f;
+		LeanTween.cancel(gameObject);
 		LeanTween.value(gameObject, FillAmount, 0, 1, PerkInvesibiltyTime).setEase(LeanTweenType.linear).setOnComplete(StopFill);
 		BoostOn = false;
 
@@ -2799,6 +2807,7 @@ if(ShowTutorial == -1){
 		HidePerksImage();
 		PerkCoinDoublerImage.SetActive(true);
 		PerkCoinDoublerImageUI.fillAmount = 1.0f;
+		LeanTween.cancel(gameObject);
 		LeanTween.value(gameObject, FillAmount, 0, 1, CoinDoublerTime).setEase(LeanTweenType.linear).setOnComplete(StopFill);
 		
 		yield return new WaitForSeconds(CoinDoublerTime);

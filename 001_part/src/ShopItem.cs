@@ -152,7 +152,7 @@ public class ShopItem : MonoBehaviour
 	    	this.ButtonSoundPlaying = true;
 	    	if (this.manager.SoundOn)
 	    	 	AudioSource.PlayClipAtPoint(this.UpgradSound, Camera.main.transform.position, 0.5f);
-    		}
+    		} else yield break;
         
         yield return new WaitForSeconds(0.5f);
     		this.ButtonSoundPlaying = false;
@@ -178,7 +178,7 @@ public class ShopItem : MonoBehaviour
 	    	this.ButtonSoundPlaying = true;
 	    	if (this.manager.SoundOn)
 	    	 	AudioSource.PlayClipAtPoint(this.EquipSound, Camera.main.transform.position);
-    	}
+    	} else yield break;
     	
         yield return new WaitForSeconds(0.5f);
     	this.ButtonSoundPlaying = false;
