@@ -427,6 +427,14 @@ public class RoadTests : GameTest
 		Wait(0.5f);
 		Assert.Equal(x == -3 ? lives - 1 : lives, gm.StartLifeAmount);
 		Assert.Equal(x == -3, car.AudioSoundScript.GetComponent<AudioSource>().isPlaying);
+
+		// A highway RoadObstacle turned to 90 degrees (read back as 89.99999) drives toward z 65, its left light on.
+		var broken = Obj("BrokenDownCar").GetComponent<RoadObstacle>();
+		broken.transform.localEulerAngles = new Vector3(0, 90, 0);
+		broken.AnimalAnimation();
+		Wait(0.5f);
+		Assert.InRange(broken.transform.localPosition.z, 80, 91);
+		Assert.True(broken.CarLightLeft.activeSelf && !broken.CarLightRight.activeSelf);
 		NoErrors();
 	}
 

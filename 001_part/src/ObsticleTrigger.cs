@@ -443,9 +443,9 @@ public class ObsticleTrigger: MonoBehaviour {
 			
      	StartCoroutine(AudioSoundScript01.PlaySound());
 			
-			// Local Y rotation of exactly 0 marks the left-driving orientation. Any other angle
-			// drives right and lights the other side.
-			if (transform.localEulerAngles.y == 0) {
+			// Local Y rotation of 0 (within a degree, as the angle read back can be a hair off)
+			// marks the left-driving orientation. Any other angle drives right and lights the other side.
+			if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 0)) < 1) {
 				LeanTween.moveLocalX(gameObject, Random.Range(-4,-2), 2).setEase(LeanTweenType.easeOutQuad);
 				CarLightLeft.SetActive(true);
 				CarLightRight.SetActive(false);

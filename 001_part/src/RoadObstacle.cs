@@ -216,7 +216,7 @@ public class RoadObstacle : MonoBehaviour
                 AnimationName = "walk";
             AnimationMesh.GetComponent<Animation>().CrossFade(AnimationName, 0.4f);
             if (!Dog)
-                if (transform.localEulerAngles.y == 0)
+                if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 0)) < 1)
                     LeanTween.moveLocalX(gameObject, -5, 4f).setEase(LeanTweenType.linear);
                 else
                     LeanTween.moveLocalX(gameObject, 5, 4f).setEase(LeanTweenType.linear);
@@ -235,7 +235,7 @@ public class RoadObstacle : MonoBehaviour
         }
         if (CarObstical)
         {
-            if (transform.localEulerAngles.y == 0)
+            if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 0)) < 1)
             {
                 LeanTween
                     .moveLocalX(gameObject, UnityEngine.Random.Range(-4, -2), 2f)
@@ -259,8 +259,9 @@ public class RoadObstacle : MonoBehaviour
         }
         if (CarHighWay)
         {
-            // Only an exact Y angle of 90 drives toward Z 65; every other angle drives toward -65.
-            if (transform.localEulerAngles.y == 90)
+            // Only a Y angle of 90 (within a degree, as the angle read back can be a hair off) drives
+            // toward Z 65; every other angle drives toward -65.
+            if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 90)) < 1)
             {
                 LeanTween
                     .moveLocalZ(gameObject, 65, 5f)
