@@ -390,11 +390,12 @@ public class RoadTests : GameTest
 			string hit = ob.Stag ? "getHit_" : ob.Dog ? "jump" : ob.Cleaner ? "sweep" : "working";
 			Assert.True(ob.AnimationMesh.GetComponent<Animation>().IsPlaying(hit));
 			Assert.Equal(!ob.Cleaner && !ob.Worker, ob.AudioSoundScript.GetComponent<AudioSource>().isPlaying);
+			// It stands while its hit plays (1 s).
+			float x = t.localPosition.x;
+			Wait(0.5f);
+			Assert.Equal(x, t.localPosition.x);
 		}
-		// The stag stands while its hit plays (1 s), walks on, and is back at its start 3 s later.
-		float x = Obj("StagBody").transform.localPosition.x;
-		Wait(0.5f);
-		Assert.Equal(x, Obj("StagBody").transform.localPosition.x);
+		// The stag walks on after its hit and is back at its start 3 s later.
 		Wait(3.6f);
 		Assert.Equal(5f, Obj("StagBody").transform.localPosition.x);
 		NoErrors();

@@ -481,6 +481,7 @@ public class ObsticleTrigger: MonoBehaviour {
 			
 			LeanTween.pause(gameObject);
 			if (Stag) LeanTween.pause(StagGameObject);
+			if (Dog || Cleaner || Worker) LeanTween.pause(DogGameObject);
 			
 			AnimationName = "getHit_";
 			if (Dog) AnimationName = "jump";
@@ -499,6 +500,7 @@ public class ObsticleTrigger: MonoBehaviour {
 			
 			LeanTween.resume(gameObject);
 			if (Stag) LeanTween.resume(StagGameObject);
+			if (Dog || Cleaner || Worker) LeanTween.resume(DogGameObject);
 			
 			AnimationName = "walk_";
 			if (Dog) AnimationName = "walk";

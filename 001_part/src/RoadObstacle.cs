@@ -292,6 +292,8 @@ public class RoadObstacle : MonoBehaviour
             // Pausing rather than cancelling keeps the walk tween so it can resume from the same
             // point after the hit clip.
             LeanTween.pause(gameObject);
+            if (Dog)
+                LeanTween.pause(DogGameObject);
             AnimationName = "getHit_";
             if (Dog)
                 AnimationName = "jump";
@@ -301,6 +303,8 @@ public class RoadObstacle : MonoBehaviour
             // frozen while that clip plays.
             yield return new WaitForSeconds(AnimationMesh.GetComponent<Animation>()[AnimationName].length);
             LeanTween.resume(gameObject);
+            if (Dog)
+                LeanTween.resume(DogGameObject);
             AnimationName = "walk_";
             if (Dog)
                 AnimationName = "walk";
