@@ -193,9 +193,9 @@ public class ObsticleTrigger: MonoBehaviour {
 		// Start positions are captured once, before any tween moves these children, so later
 		// resets restore the authored X.
 		if (Stag) AnimalStartPosX = StagGameObject.transform.localPosition.x;
-		// Dog and Cleaner both read DogGameObject because all three looks share that moving
-		// parent.
-		if (Dog || Cleaner) AnimalStartPosX = DogGameObject.transform.localPosition.x;
+		// Dog, Cleaner and Worker all read DogGameObject because the three looks share that
+		// moving parent.
+		if (Dog || Cleaner || Worker) AnimalStartPosX = DogGameObject.transform.localPosition.x;
 		if (CarHighWay) CarStartPosX = CarGameObject.transform.localPosition.x;
 
 		
