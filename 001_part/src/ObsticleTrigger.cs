@@ -400,7 +400,8 @@ public class ObsticleTrigger: MonoBehaviour {
 		// Cancels leftover tweens from an earlier run before starting new ones, so moves do not
 		// stack.
 		LeanTween.cancel(gameObject);
-		if (Dog) LeanTween.cancel(DogGameObject);
+		if (Stag) LeanTween.cancel(StagGameObject);
+		if (Dog || Cleaner || Worker) LeanTween.cancel(DogGameObject);
 		if (CarHighWay) LeanTween.cancel(CarGameObject);
 
 	

@@ -206,9 +206,11 @@ public class RoadObstacle : MonoBehaviour
     
     public virtual void AnimalAnimation()
     {
-        // Cancels every tween on this object first so a second trigger does not stack a new move
-        // on top of a running one.
+        // Cancels every tween on this object and the dog's body first so a second trigger does not
+        // stack a new move on top of a running one.
         LeanTween.cancel(gameObject);
+        if (Dog)
+            LeanTween.cancel(DogGameObject);
         if (AnimalObstical)
         {
             AnimationName = "walk_";
