@@ -14,6 +14,9 @@ public class ragdollScript : MonoBehaviour
 	public bool OnRamp;
 	
 	public  AudioClip[] OnWoodSounds;
+	// The pedaling events are added to the clips once; StartAnimate runs again on each X press.
+	bool MountEventAdded;
+	bool RideFastEventAdded;
 	
 	public void Awake()
 	{
@@ -78,6 +81,8 @@ public class ragdollScript : MonoBehaviour
 	}
 	
 	public void MountBikeEvent () {
+	 if (MountEventAdded) return;
+	 MountEventAdded = true;
 	 // Animation events call the named method on scripts attached to PlayerMesh, so the receiver
 	 // must be there.
 	 AnimationEvent e = new AnimationEvent();
@@ -88,6 +93,8 @@ public class ragdollScript : MonoBehaviour
 	 PlayerMesh.GetComponent<Animation>()["MountBike"].clip.AddEvent(e);
 	}
 	public void RideFastEvent () {
+	 if (RideFastEventAdded) return;
+	 RideFastEventAdded = true;
 	 AnimationEvent e = new AnimationEvent();
 	 e.functionName = "PlayPedalingSound";
 	 e.time = 0;
