@@ -193,9 +193,9 @@ public class ObsticleTrigger: MonoBehaviour {
 		// Start positions are captured once, before any tween moves these children, so later
 		// resets restore the authored X.
 		if (Stag) AnimalStartPosX = StagGameObject.transform.localPosition.x;
-		// Dog and Cleaner both read DogGameObject because all three looks share that moving
-		// parent.
-		if (Dog || Cleaner) AnimalStartPosX = DogGameObject.transform.localPosition.x;
+		// Dog, Cleaner and Worker all read DogGameObject because the three looks share that
+		// moving parent.
+		if (Dog || Cleaner || Worker) AnimalStartPosX = DogGameObject.transform.localPosition.x;
 		if (CarHighWay) CarStartPosX = CarGameObject.transform.localPosition.x;
 
 		
@@ -400,7 +400,8 @@ public class ObsticleTrigger: MonoBehaviour {
 		// Cancels leftover tweens from an earlier run before starting new ones, so moves do not
 		// stack.
 		LeanTween.cancel(gameObject);
-		if (Dog) LeanTween.cancel(DogGameObject);
+		if (Stag) LeanTween.cancel(StagGameObject);
+		if (Dog || Cleaner || Worker) LeanTween.cancel(DogGameObject);
 		if (CarHighWay) LeanTween.cancel(CarGameObject);
 
 	
@@ -443,9 +444,9 @@ public class ObsticleTrigger: MonoBehaviour {
 			
      	StartCoroutine(AudioSoundScript01.PlaySound());
 			
-			// Local Y rotation of exactly 0 marks the left-driving orientation. Any other angle
-			// drives right and lights the other side.
-			if (transform.localEulerAngles.y == 0) {
+			// Local Y rotation of 0 (within a degree, as the angle read back can be a hair off)
+			// marks the left-driving orientation. Any other angle drives right and lights the other side.
+			if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 0)) < 1) {
 				LeanTween.moveLocalX(gameObject, Random.Range(-4,-2), 2).setEase(LeanTweenType.easeOutQuad);
 				CarLightLeft.SetActive(true);
 				CarLightRight.SetActive(false);
@@ -481,6 +482,7 @@ public class ObsticleTrigger: MonoBehaviour {
 			
 			LeanTween.pause(gameObject);
 			if (Stag) LeanTween.pause(StagGameObject);
+			if (Dog || Cleaner || Worker) LeanTween.pause(DogGameObject);
 			
 			AnimationName = "getHit_";
 			if (Dog) AnimationName = "jump";
@@ -499,6 +501,7 @@ public class ObsticleTrigger: MonoBehaviour {
 			
 			LeanTween.resume(gameObject);
 			if (Stag) LeanTween.resume(StagGameObject);
+			if (Dog || Cleaner || Worker) LeanTween.resume(DogGameObject);
 			
 			AnimationName = "walk_";
 			if (Dog) AnimationName = "walk";

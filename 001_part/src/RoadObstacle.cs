@@ -206,9 +206,11 @@ public class RoadObstacle : MonoBehaviour
     
     public virtual void AnimalAnimation()
     {
-        // Cancels every tween on this object first so a second trigger does not stack a new move
-        // on top of a running one.
+        // Cancels every tween on this object and the dog's body first so a second trigger does not
+        // stack a new move on top of a running one.
         LeanTween.cancel(gameObject);
+        if (Dog)
+            LeanTween.cancel(DogGameObject);
         if (AnimalObstical)
         {
             AnimationName = "walk_";
@@ -216,7 +218,7 @@ public class RoadObstacle : MonoBehaviour
                 AnimationName = "walk";
             AnimationMesh.GetComponent<Animation>().CrossFade(AnimationName, 0.4f);
             if (!Dog)
-                if (transform.localEulerAngles.y == 0)
+                if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 0)) < 1)
                     LeanTween.moveLocalX(gameObject, -5, 4f).setEase(LeanTweenType.linear);
                 else
                     LeanTween.moveLocalX(gameObject, 5, 4f).setEase(LeanTweenType.linear);
@@ -235,7 +237,7 @@ public class RoadObstacle : MonoBehaviour
         }
         if (CarObstical)
         {
-            if (transform.localEulerAngles.y == 0)
+            if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 0)) < 1)
             {
                 LeanTween
                     .moveLocalX(gameObject, UnityEngine.Random.Range(-4, -2), 2f)
@@ -259,8 +261,9 @@ public class RoadObstacle : MonoBehaviour
         }
         if (CarHighWay)
         {
-            // Only an exact Y angle of 90 drives toward Z 65; every other angle drives toward -65.
-            if (transform.localEulerAngles.y == 90)
+            // Only a Y angle of 90 (within a degree, as the angle read back can be a hair off) drives
+            // toward Z 65; every other angle drives toward -65.
+            if (Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.y, 90)) < 1)
             {
                 LeanTween
                     .moveLocalZ(gameObject, 65, 5f)
@@ -291,6 +294,8 @@ public class RoadObstacle : MonoBehaviour
             // Pausing rather than cancelling keeps the walk tween so it can resume from the same
             // point after the hit clip.
             LeanTween.pause(gameObject);
+            if (Dog)
+                LeanTween.pause(DogGameObject);
             AnimationName = "getHit_";
             if (Dog)
                 AnimationName = "jump";
@@ -300,6 +305,8 @@ public class RoadObstacle : MonoBehaviour
             // frozen while that clip plays.
             yield return new WaitForSeconds(AnimationMesh.GetComponent<Animation>()[AnimationName].length);
             LeanTween.resume(gameObject);
+            if (Dog)
+                LeanTween.resume(DogGameObject);
             AnimationName = "walk_";
             if (Dog)
                 AnimationName = "walk";
