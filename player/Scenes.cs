@@ -378,38 +378,38 @@ public static class Scenes
 		b.Items03 = Go("Items03", store, active: false);
 		b.Items04 = Go("Items04", store, active: false);
 		int[] bikes = { 0, 800, 2500, 6000, 15000 };
-		for (int i = 0; i < bikes.Length; i++) Item(b.Items01, gm, b, 1, i, "Bike" + i, "Bike " + (i + 1), bikes[i]);
+		for (int i = 0; i < bikes.Length; i++) Item(b.Items01, b, 1, i, "Bike" + i, "Bike " + (i + 1), bikes[i]);
 		int[] helmets = { 0, 500, 1200, 3000, 6000, 12000 };
-		for (int i = 0; i < helmets.Length; i++) Item(b.Items02, gm, b, 2, i, "Helmet" + i, "Helmet " + (i + 1), helmets[i]);
+		for (int i = 0; i < helmets.Length; i++) Item(b.Items02, b, 2, i, "Helmet" + i, "Helmet " + (i + 1), helmets[i]);
 		int[] gear = { 0, 400, 1000, 2500, 5000 };
-		for (int i = 0; i < gear.Length; i++) Item(b.Items03, gm, b, 3, i, "Top" + i, "Top " + (i + 1), gear[i]);
-		for (int i = 0; i < gear.Length; i++) Item(b.Items03, gm, b, 4, i, "Bottom" + i, "Bottoms " + (i + 1), gear[i]);
+		for (int i = 0; i < gear.Length; i++) Item(b.Items03, b, 3, i, "Top" + i, "Top " + (i + 1), gear[i]);
+		for (int i = 0; i < gear.Length; i++) Item(b.Items03, b, 4, i, "Bottom" + i, "Bottoms " + (i + 1), gear[i]);
 		// 16 tricks (0-15): 0 to 2 come with a new game; the others unlock with the level, as the unlock pop-ups say.
 		int[] trickLevels = { 0, 1, 1, 2, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
 		for (int i = 0; i <= 15; i++)
 		{
-			var t = Item(b.Items04, gm, b, 5, i, "Trick" + i, "Trick " + i, 0, trickLevels[i]);
+			var t = Item(b.Items04, b, 5, i, "Trick" + i, "Trick " + i, 0, trickLevels[i]);
 			t.UnlockedOnStart = i <= 2;
 			t.ItemPriceUpgrade01 = 200; t.ItemPriceUpgrade02 = 500; t.ItemPriceUpgrade03 = 1000; t.ItemPriceUpgrade04 = 2000;
 		}
 		string[] perks = { null, "Magnet", "Shield", "Invisibility", "Coin Doubler", "Multiplier", "Power-up Spawn" };
 		for (int i = 1; i <= 6; i++)
 		{
-			var p = Item(b.Items04, gm, b, 6, i, "Perk" + perks[i].Replace(" ", "").Replace("-", ""), perks[i], 300);
+			var p = Item(b.Items04, b, 6, i, "Perk" + perks[i].Replace(" ", "").Replace("-", ""), perks[i], 300);
 			p.PerkName = perks[i];
 			p.ItemPriceUpgrade01 = 300; p.ItemPriceUpgrade02 = 800; p.ItemPriceUpgrade03 = 1500; p.ItemPriceUpgrade04 = 3000;
 			p.UpgradeTime01 = "8"; p.UpgradeTime02 = "11"; p.UpgradeTime03 = "14"; p.UpgradeTime04 = "17";
 		}
-		Item(b.Items04, gm, b, 9, 0, "TrailForest", "Forest", 0, 1);
-		Item(b.Items04, gm, b, 9, 1, "TrailDesert", "Desert", 3000, 10);
-		Item(b.Items04, gm, b, 9, 2, "TrailFavela", "Favela", 6000, 15);
+		Item(b.Items04, b, 9, 0, "TrailForest", "Forest", 0, 1);
+		Item(b.Items04, b, 9, 1, "TrailDesert", "Desert", 3000, 10);
+		Item(b.Items04, b, 9, 2, "TrailFavela", "Favela", 6000, 15);
 
 		gm.GoldMainPanel = Go("GoldMainPanel", shop, active: false);
 		gm.GoldMainPanelBackButton = Go("GoldMainPanelBackButton", shop);
 		int[] packPrices = { 5, 20, 50 }, packCoins = { 500, 2500, 7500 };
 		for (int i = 0; i < 3; i++)
 		{
-			var c = Item(gm.GoldMainPanel, gm, b, 7, i, "CoinPack" + (i + 1), packCoins[i] + " Coins", packPrices[i]);
+			var c = Item(gm.GoldMainPanel, b, 7, i, "CoinPack" + (i + 1), packCoins[i] + " Coins", packPrices[i]);
 			c.CoinsValue = packCoins[i];
 			c.ItemPriceTextUI.text = packPrices[i].ToString();
 		}
@@ -442,7 +442,7 @@ public static class Scenes
 		gm.FavelaUnlockPop = Go("FavelaUnlockPop", over, active: false);
 	}
 
-	static ShopItem Item(GameObject parent, GameManager gm, ItemsBroadcaster b, int type, int index, string objectName, string itemName, int price, int unlockLevel = 0)
+	static ShopItem Item(GameObject parent, ItemsBroadcaster b, int type, int index, string objectName, string itemName, int price, int unlockLevel = 0)
 	{
 		var g = Go(objectName, parent);
 		var s = Add<ShopItem>(g);
