@@ -1,5 +1,4 @@
-// Scene 2, the camera kit of part 002: DynamicCamera (job 19), TargetToggle and TrackingToggle (job 20), the
-// small behaviours (job 21) and hotweenTest (job 22).
+// Scene 2, the camera kit: DynamicCamera, TargetToggle and TrackingToggle, the small behaviours and hotweenTest.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -34,7 +33,7 @@ public class CameraKitTests : GameTest
 		return dyn;
 	}
 
-	// ---------- job 19: DynamicCamera ----------
+	// ---------- DynamicCamera ----------
 
 	[Fact]
 	public void CameraSettlesBehindTheMoverAndLooksAtIt()
@@ -258,7 +257,7 @@ public class CameraKitTests : GameTest
 		Assert.Equal(10f, dyn.GetMaximumDistance());
 	}
 
-	// ---------- job 20: TargetToggle and TrackingToggle ----------
+	// ---------- TargetToggle and TrackingToggle ----------
 
 	[Fact]
 	public void KeysSwitchTheCameraTargetAndTrackingTarget()
@@ -397,7 +396,7 @@ public class CameraKitTests : GameTest
 		NoErrors();
 	}
 
-	// ---------- job 21: the small behaviours ----------
+	// ---------- the small behaviours ----------
 
 	[Fact]
 	public void BehavioursFollowLookTurnAndScroll()
@@ -464,7 +463,7 @@ public class CameraKitTests : GameTest
 		NoErrors();
 	}
 
-	// ---------- job 22: hotweenTest ----------
+	// ---------- hotweenTest ----------
 
 	[Fact]
 	public void MoverRidesTheClosedPathThenTheThreePointPathItSendsItself()

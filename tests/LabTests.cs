@@ -1,4 +1,4 @@
-// Job 18: the lab scripts of part 001 in scene 3, driven by keys, touches and typed calls, and GameObjectPool's rules.
+// The lab scripts in scene 3, driven by keys, touches and typed calls, and GameObjectPool's rules.
 using System;
 using System.Collections;
 using System.Linq;

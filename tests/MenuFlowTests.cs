@@ -1,4 +1,4 @@
-// Jobs 1, 2, 3, 10 and 14 in scene 1: launch and first-run save, settings toggles, level choice, pause/resume/quit
+// Scene 1: launch and first-run save, settings toggles, level choice, pause/resume/quit
 // and the tutorial, driven as a user does and checked on the game's state, the screen and the save.
 using UnityEngine;
 using UnityEngine.UI;

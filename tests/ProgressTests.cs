@@ -1,4 +1,4 @@
-// Scene 1, job 9: the game-over screen (final score with the multiplier, best score, the score count-up), the level
+// Scene 1: the game-over screen (final score with the multiplier, best score, the score count-up), the level
 // bar (carry-over, thresholds, level-ups and their saves), the unlock pop-ups and the achievements.
 using UnityEngine;
 using Xunit;
@@ -29,7 +29,7 @@ public class ProgressTests : GameTest
 		Command("call GameManager GameManager.QuitFromGameOver");
 	}
 
-	// ---------- job 9: a real run ends on the game-over screen ----------
+	// ---------- a real run ends on the game-over screen ----------
 
 	[Fact]
 	public void CrashedRunShowsMultipliedScoreNewBestAndLevelsUp()

@@ -1,4 +1,4 @@
-// Jobs 16 (road pieces and obstacles) and 17 (rider visuals and sound) in scene 1, then the randomisers' choices,
+// Road pieces and obstacles, and the rider's visuals and sound, in scene 1, then the randomisers' choices,
 // the obstacles' crashes and rolls, the bridge collapse, the ramp coin row, pool reuse and the shadow sprite rule.
 using System;
 using System.Collections.Generic;

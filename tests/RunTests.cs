@@ -1,4 +1,4 @@
-// Jobs 4-8 in scene 1: a run and its ride (distance, score, lanes, road events), coins and gold, perks with timed
+// Scene 1: a run and its ride (distance, score, lanes, road events), coins and gold, perks with timed
 // bars, crashes, lives, the shield and game over, the revive price ladder and the not-enough-gold path.
 using System;
 using System.Linq;

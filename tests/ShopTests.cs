@@ -1,4 +1,4 @@
-// Jobs 11-13 and 15 in scene 1: the shop (buy, equip, upgrade, coin packs, gear stats, rider dressing), gold packs
+// Scene 1: the shop (buy, equip, upgrade, coin packs, gear stats, rider dressing), gold packs
 // (unpaid here), rewarded videos and the unlock offer, recording, rating, the web page, more games and interstitials.
 using System.Linq;
 using Prime31;
