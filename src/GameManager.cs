@@ -2303,9 +2303,9 @@ if(ShowTutorial == -1){
 	
 	public virtual void  StartMultiplierLevelBar (){
 		MultiplierLevelBarValue = 0;
-		CryptoPlayerPrefs.SetInt("MultiplierLevelBarValue", (int)0);
+		CryptoPlayerPrefs.SetInt("MultiplierLevelBarValue", 0);
 		MultiplierLevelPreviousLevel = 0;
-		CryptoPlayerPrefs.SetInt("MultiplierLevelPreviousLevel", (int)0);
+		CryptoPlayerPrefs.SetInt("MultiplierLevelPreviousLevel", 0);
 		MultiplierLevelNextLevel = 1000;
 		CryptoPlayerPrefs.SetInt("MultiplierLevelNextLevel", (int)MultiplierLevelNextLevel);
 	}
