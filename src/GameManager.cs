@@ -1972,7 +1972,6 @@ if(ShowTutorial == -1){
 	}
 
 	public virtual void  ShowAlertMoneyBuy (){
-		bool NoAdsBool = true;
 		EtceteraFromGameSaveMe = true;
 		PauseForBuyGold();
 		ShowAlertMoneyBuyTrue = true;
@@ -1981,7 +1980,7 @@ if(ShowTutorial == -1){
 		
 		if (NoAds == false)
 			Prime31.EtceteraAndroid.showAlert( "Not Enough Coins!", "Would you like to buy extra Gold?", "Yes Please!", "No Thanks" );
-		if (NoAds == NoAdsBool)
+		if (NoAds)
 			Prime31.EtceteraAndroid.showAlert( "Not Enough Coins!", "Would you like to buy extra Gold?", "Yes Please!", "No Thanks" );
 		
 	}
