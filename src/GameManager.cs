@@ -1985,22 +1985,22 @@ if(ShowTutorial == -1){
 		
 	}
 	
-	public virtual void  OnAlertButtonClicked ( string textOne  ){
+	public virtual void  OnAlertButtonClicked ( string buttonText  ){
 		// EtceteraFromGameSaveMe decides where the shared alert's answer goes: back to the revive
 		// menu or to the gold shop.
-		if (textOne == "No Thanks" && EtceteraFromGameSaveMe == true) {
-			Debug.Log( "alert button clicked: Go Back From SaveME"+ textOne );
+		if (buttonText == "No Thanks" && EtceteraFromGameSaveMe == true) {
+			Debug.Log( "alert button clicked: Go Back From SaveME"+ buttonText );
 			ShowAlertMoneyBuyTrue = false;
 			UnPause();
 			EtceteraFromGameSaveMe = false;
 		}
-		if (textOne == "Yes Please!") {	
+		if (buttonText == "Yes Please!") {	
 			if (EtceteraFromGameSaveMe == false) {
-				Debug.Log( "alert button clicked: Go to money Buy From BuyItem" + textOne );
+				Debug.Log( "alert button clicked: Go to money Buy From BuyItem" + buttonText );
 				GoldPanelScript.CoinsActivate();
 			}
 			if (EtceteraFromGameSaveMe == true) {
-				Debug.Log( "alert button clicked: Go to money Buy From SaveME" + textOne );
+				Debug.Log( "alert button clicked: Go to money Buy From SaveME" + buttonText );
 				ShowAlertMoneyBuyTrue = false;
 				ShowShopFromSaveMe();
 				EtceteraFromGameSaveMe = false;
