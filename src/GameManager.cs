@@ -1067,10 +1067,10 @@ public class GameManager : MonoBehaviour
 			AllGearBottom = 0;
 			// Builds keys "Item20"–"Item24", "Item30"–"Item34" and "Item40"–"Item44". "Item25" is
 			// added separately because helmets have a sixth entry.
-			for (int gg = 0; gg < 5; gg++) {
-				AllGearHelmet += CryptoPlayerPrefs.GetInt("Item2" + gg);
-				AllGearTop += CryptoPlayerPrefs.GetInt("Item3" + gg);
-				AllGearBottom += CryptoPlayerPrefs.GetInt("Item4" + gg);
+			for (int gear = 0; gear < 5; gear++) {
+				AllGearHelmet += CryptoPlayerPrefs.GetInt("Item2" + gear);
+				AllGearTop += CryptoPlayerPrefs.GetInt("Item3" + gear);
+				AllGearBottom += CryptoPlayerPrefs.GetInt("Item4" + gear);
 			}
 			AllGearHelmet += CryptoPlayerPrefs.GetInt("Item25");
 			if (AllGearHelmet + AllGearTop + AllGearBottom == 13) {
@@ -1082,8 +1082,8 @@ public class GameManager : MonoBehaviour
 		Achivment10 = CryptoPlayerPrefs.GetInt("Achivment10");
 		if (Achivment10 != 1) {
 			TricksUpgradeAchivment = 0;
-			for (int hh = 0; hh < 16; hh++)
-				TricksUpgradeAchivment += CryptoPlayerPrefs.GetInt("ItemUpgradeStage5" + hh);
+			for (int trick = 0; trick < 16; trick++)
+				TricksUpgradeAchivment += CryptoPlayerPrefs.GetInt("ItemUpgradeStage5" + trick);
 			// 16 tricks at the top stage of 5 add up to 80.
 			if (TricksUpgradeAchivment == 80) {
 				print("Achivment10 Completed - Tricks Expert");
@@ -1126,9 +1126,9 @@ public class GameManager : MonoBehaviour
 		Achivment15 = CryptoPlayerPrefs.GetInt("Achivment15");
 		if (Achivment15 != 1) {
 			PerksUpgradeAchivment = 0;
-			for (int ff = 0; ff < 7; ff++)
+			for (int perk = 0; perk < 7; perk++)
 				
-				PerksUpgradeAchivment += CryptoPlayerPrefs.GetInt("ItemUpgradeStage6" + ff);
+				PerksUpgradeAchivment += CryptoPlayerPrefs.GetInt("ItemUpgradeStage6" + perk);
 			if (PerksUpgradeAchivment >= 30) {
 				print("Achivment15 Completed - Power Rider");
 				CryptoPlayerPrefs.SetInt("Achivment15", 1);
@@ -1198,23 +1198,23 @@ public class GameManager : MonoBehaviour
 			
 			// Bike ownership keys are only created when missing, so bikes already owned survive a
 			// ResetGameTest reset.
-			for(short a = 0; a < ItemsBikes.Length; a++)//save off
-				if(CryptoPlayerPrefs.HasKey("Item1" + a) == false)
-					CryptoPlayerPrefs.SetInt("Item1" + a, -1);
+			for(short bike = 0; bike < ItemsBikes.Length; bike++)//save off
+				if(CryptoPlayerPrefs.HasKey("Item1" + bike) == false)
+					CryptoPlayerPrefs.SetInt("Item1" + bike, -1);
 			
-			for(short b =0; b <  5; b++){
-				CryptoPlayerPrefs.SetInt("Item2" + b, -1);//helments save off
-				CryptoPlayerPrefs.SetInt("Item3" + b, -1);//Tops save off
-				CryptoPlayerPrefs.SetInt("Item4" + b, -1);//Bottoms save off
+			for(short gear =0; gear <  5; gear++){
+				CryptoPlayerPrefs.SetInt("Item2" + gear, -1);//helments save off
+				CryptoPlayerPrefs.SetInt("Item3" + gear, -1);//Tops save off
+				CryptoPlayerPrefs.SetInt("Item4" + gear, -1);//Bottoms save off
 			}
 			// Every trick starts locked at upgrade stage 1. Achivment10 later relies on all 16
 			// stages adding up to 80.
-			for(short c = 0; c < 16; c++){
-				CryptoPlayerPrefs.SetInt("Item5" + c, 0);//save Tricks off
-				CryptoPlayerPrefs.SetInt("ItemUpgradeStage5" + c, 1);
+			for(short trick = 0; trick < 16; trick++){
+				CryptoPlayerPrefs.SetInt("Item5" + trick, 0);//save Tricks off
+				CryptoPlayerPrefs.SetInt("ItemUpgradeStage5" + trick, 1);
 			}
-			for(short d = 0; d < 7; d++)//save Perks off
-				CryptoPlayerPrefs.SetInt("Item6" + d, 0);//save Perks off
+			for(short perk = 0; perk < 7; perk++)//save Perks off
+				CryptoPlayerPrefs.SetInt("Item6" + perk, 0);//save Perks off
 
 			// Tricks 1 and 2 are unlocked from the start. The unlock pop-ups in
 			// TricksAndAchivments begin at trick 3.
