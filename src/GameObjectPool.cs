@@ -63,7 +63,6 @@ public class GameObjectPool
 			if (!(objectAux is GameObject)) objectAux = RuntimeServices.Coerce(objectAux, typeof(GameObject));
 			obj = (GameObject)objectAux;
 			Transform objtransform = obj.transform;
-			objtransform = obj.transform;
 			objtransform.position = position;
 			objtransform.rotation = rotation;
 
@@ -78,18 +77,18 @@ public class GameObjectPool
 	//  Return an instance to the pool:
 	public virtual bool Unspawn (GameObject obj)
 	{
-		bool flag;
+		bool unspawned;
 		// A second return of the same object is refused and gives false, so one instance is never
 		// handed out twice. The Contains check scans the whole stack.
 		if ((available.Contains(obj)) == false) {
 			available.Push(obj);
 			//  Perform any required cleanup on the object:
 			SetActiveFunction(obj, false);
-			flag = true;
+			unspawned = true;
 		} else {
-			flag = false;
+			unspawned = false;
 		}
-		return flag;
+		return unspawned;
 	}
 
 
