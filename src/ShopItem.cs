@@ -824,7 +824,6 @@ public class ShopItem : MonoBehaviour
 	///Buy Item No Cash To Buy
 	public virtual void  ShowAlertMoneyBuy ()
 	{
-    bool boolean = true;
     this.ShowAlertMoneyBuyTrue = false;
 	
    	this.EtceteraButtons = new String[]{"Yes Please!", "No Thanks"};
@@ -832,7 +831,7 @@ public class ShopItem : MonoBehaviour
     if (!this.manager.NoAds)
    	EtceteraAndroid.showAlert("Not Enough Coins!", "Would you like to buy extra Gold?(also disables ads)", "Yes Please!", "No Thanks");
 	
-	if (this.manager.NoAds == boolean)
+	if (this.manager.NoAds)
    	EtceteraAndroid.showAlert("Not Enough Coins!", "Would you like to buy extra Gold?", "Yes Please!", "No Thanks");
  
    	}
