@@ -860,19 +860,19 @@ public class ShopItem : MonoBehaviour
 	/// Routes by the button label, so the labels must stay exactly "Yes" and "No" as passed to
 	/// showAlert. The flag is cleared before acting so the same click can't be handled twice.
 	/// </summary>
-	public virtual void  OnAlertBuyButtonClicked (string textOne)
+	public virtual void  OnAlertBuyButtonClicked (string buttonText)
 	{
 		if (this.ShowAlertItemBuyTrue)
 		{
-			if (textOne == "No")
+			if (buttonText == "No")
         	{
-            Debug.Log ("alert NO buy button clicked: Go Back " + textOne);
+            Debug.Log ("alert NO buy button clicked: Go Back " + buttonText);
 	    	this.ShowAlertItemBuyTrue = false;
         	}
         
-			if (textOne == "Yes")
+			if (buttonText == "Yes")
 			{
-			Debug.Log ("alert Yes Buy button clicked: Buy Item " + textOne);
+			Debug.Log ("alert Yes Buy button clicked: Buy Item " + buttonText);
 		 	this.ShowAlertItemBuyTrue = false;
 		 	// Checked in this order: plain item, then upgrade, then coin pack. An upgradable item
 		 	// never reaches the coin path.
