@@ -36,19 +36,19 @@ public class MenuButton01 : MonoBehaviour
 		}
 		
 		
-		Touch uaa;
+		Touch touch;
 		var _enumerator = Input.touches.GetEnumerator();
 		while (_enumerator.MoveNext()) {
-			uaa = (Touch)_enumerator.Current;
+			touch = (Touch)_enumerator.Current;
 			RaycastHit hitTouch = default(RaycastHit);
 			Ray ray_touch;
 			
 			
 			
-			ray_touch = Cam.ScreenPointToRay(uaa.position);
+			ray_touch = Cam.ScreenPointToRay(touch.position);
 			// Only the first frame of a touch presses, so holding a finger down does not repeat
 			// the press.
-			if (uaa.phase == TouchPhase.Began) {
+			if (touch.phase == TouchPhase.Began) {
 				if (Physics.Raycast(ray_touch, out hitTouch, 1000) && hitTouch.collider.gameObject == Button) {
 					StartCoroutine(ButtonPress());
 				}
