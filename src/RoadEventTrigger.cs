@@ -42,10 +42,9 @@ public class RoadEventTrigger : MonoBehaviour
     
     public  IEnumerator TriggerEnter()
     {
-        bool active = true;
         // Both lookups run only when PManager is unset, so a PManager set in the inspector leaves
         // Manager as assigned there.
-        if (PManager == null && gameObject.activeInHierarchy == active) // get instance of PManager if no instance
+        if (PManager == null && gameObject.activeInHierarchy) // get instance of PManager if no instance
         {
 
             PManager = (PathManagerMy)FindObjectOfType(typeof(PathManagerMy));
