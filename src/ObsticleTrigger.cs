@@ -187,8 +187,6 @@ public class ObsticleTrigger: MonoBehaviour {
 	
 	public void Start()
 	{
-		bool t = true;
-
 		
 		// Start positions are captured once, before any tween moves these children, so later
 		// resets restore the authored X.
@@ -205,7 +203,7 @@ public class ObsticleTrigger: MonoBehaviour {
 		{
 			Manager = (GameManager)FindObjectOfType(typeof(GameManager));
 			
-			if (Manager.FavelaLevel == t) 
+			if (Manager.FavelaLevel) 
 			{
 				Ramp.SetActive(false);
 				FavelaRamp.SetActive(true);
@@ -532,17 +530,15 @@ public class ObsticleTrigger: MonoBehaviour {
 			
 			AnimationName = "walk_";
 			if (Stag) {
-				var tmp2 = AnimalStartPosX;
-				var tmp1 = StagGameObject.transform.localPosition;
-				tmp1.x = tmp2; 
-				StagGameObject.transform.localPosition = tmp1;
+				var position = StagGameObject.transform.localPosition;
+				position.x = AnimalStartPosX; 
+				StagGameObject.transform.localPosition = position;
 			}
 			if (Dog || Cleaner || Worker) {
 				AnimationName = "walk";
-				var tmp1 = AnimalStartPosX;
-				var tmp2 = DogGameObject.transform.localPosition;
-				tmp2.x = tmp1; 
-				DogGameObject.transform.localPosition = tmp2;
+				var position = DogGameObject.transform.localPosition;
+				position.x = AnimalStartPosX; 
+				DogGameObject.transform.localPosition = position;
 			}
             		
 			// Same one-frame rewind trick as the tree, so the walk clip starts from frame 0 the
@@ -573,10 +569,9 @@ public class ObsticleTrigger: MonoBehaviour {
 			gameObject.SetActive(false);
 			LeanTween.cancel(CarGameObject);
 			gameObject.SetActive(true);
-			var tmp1 = CarStartPosX;
-			var tmp2 = CarGameObject.transform.localPosition;
-			tmp2.x = tmp1; 
-			CarGameObject.transform.localPosition = tmp2;
+			var position = CarGameObject.transform.localPosition;
+			position.x = CarStartPosX; 
+			CarGameObject.transform.localPosition = position;
 		}
 
 	}
@@ -589,10 +584,9 @@ public class ObsticleTrigger: MonoBehaviour {
 	{
 		if (CarHighWay) {
 			LeanTween.cancel(CarGameObject);
-			var tmp1 = CarStartPosX;
-			var tmp2 = CarGameObject.transform.localPosition;
-			tmp2.x = tmp1; 
-			CarGameObject.transform.localPosition = tmp2;
+			var position = CarGameObject.transform.localPosition;
+			position.x = CarStartPosX; 
+			CarGameObject.transform.localPosition = position;
 		}
 	}
 	
@@ -601,10 +595,9 @@ public class ObsticleTrigger: MonoBehaviour {
 			gameObject.SetActive(false);
 			LeanTween.cancel(CarGameObject);
 			gameObject.SetActive(true);
-			var tmp1 = CarStartPosX;
-			var tmp2 = CarGameObject.transform.localPosition;
-			tmp2.x = tmp1; 
-			CarGameObject.transform.localPosition = tmp2;
+			var position = CarGameObject.transform.localPosition;
+			position.x = CarStartPosX; 
+			CarGameObject.transform.localPosition = position;
 		}
 	}
 	
