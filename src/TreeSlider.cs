@@ -14,8 +14,6 @@ public class TreeSlider : MonoBehaviour
 		
 	public virtual void  Start ()
 	{
-		var isDesert = true;
-
 		DesertLevelTrue = false;
 
 		if (!FavelaCloth) {
@@ -24,7 +22,7 @@ public class TreeSlider : MonoBehaviour
 			if(Manager == null)
 			Manager = (GameManager)FindObjectOfType(typeof(GameManager));
 			
-			if(Manager.DesertLevel == isDesert)
+			if(Manager.DesertLevel)
 				DesertLevelTrue = true;
 			
 			// On desert levels the tree slides keep whatever active state they had in the scene.
