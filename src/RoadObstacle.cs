@@ -58,7 +58,7 @@ public class RoadObstacle : MonoBehaviour
     
     public virtual IEnumerator FindDespawnParent()
     {
-        if (DespawnParent == null && (bool)GameObject.FindWithTag("DespawnParent"))
+        if (DespawnParent == null && GameObject.FindWithTag("DespawnParent"))
         {
             // Random delay of up to one second before the tagged lookup. The first search is only
             // a check; the object is searched again after the wait.
