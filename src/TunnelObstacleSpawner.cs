@@ -83,17 +83,17 @@ public class TunnelObstacleSpawner : MonoBehaviour
 			}
 			if (ObsticaleChoice == 2)
 			{
-				float z2 = ObsticalPos02.transform.position.z;
-				Vector3 position2 = transform.position;
-				position2.z = z2;
-				transform.position = position2;
+				float z = ObsticalPos02.transform.position.z;
+				Vector3 position = transform.position;
+				position.z = z;
+				transform.position = position;
 			}
 			if (ObsticaleChoice == 3)
 			{
-				float z3 = ObsticalPos03.transform.position.z;
-				Vector3 position3 = transform.position;
-				position3.z = z3;
-				transform.position = position3;
+				float z = ObsticalPos03.transform.position.z;
+				Vector3 position = transform.position;
+				position.z = z;
+				transform.position = position;
 			}
 		}
 		if (!TunnelSplit)
@@ -103,23 +103,23 @@ public class TunnelObstacleSpawner : MonoBehaviour
 		if (ObsticaleChoice == 1)
 		{
 			float x = ObsticalPos01.transform.position.x;
-			Vector3 position4 = transform.position;
-			position4.x = x;
-			transform.position = position4;
+			Vector3 position = transform.position;
+			position.x = x;
+			transform.position = position;
 		}
 		if (ObsticaleChoice == 2)
 		{
-			float x2 = ObsticalPos02.transform.position.x;
-			Vector3 position5 = transform.position;
-			position5.x = x2;
-			transform.position = position5;
+			float x = ObsticalPos02.transform.position.x;
+			Vector3 position = transform.position;
+			position.x = x;
+			transform.position = position;
 		}
 		if (ObsticaleChoice == 3)
 		{
-			float x3 = ObsticalPos03.transform.position.x;
-			Vector3 position6 = transform.position;
-			position6.x = x3;
-			transform.position = position6;
+			float x = ObsticalPos03.transform.position.x;
+			Vector3 position = transform.position;
+			position.x = x;
+			transform.position = position;
 		}
 	}
 }
