@@ -38,10 +38,10 @@ public class ArrayRoadsTest : MonoBehaviour
 
 	public virtual void Start()
 	{
-		FirstRoadsArray = new Array((object)15, (object)16, (object)19, (object)21, (object)22, (object)28, (object)29, (object)31, (object)32);
-		SecondRoadsArray = new Array((object)23, (object)24, (object)27, (object)30);
-		CrossSectionArray = new Array((object)20, (object)25, (object)26);
-		RoadsIndexArray = new Array((object)0, (object)1, (object)2, (object)3);
+		FirstRoadsArray = new Array(15, 16, 19, 21, 22, 28, 29, 31, 32);
+		SecondRoadsArray = new Array(23, 24, 27, 30);
+		CrossSectionArray = new Array(20, 25, 26);
+		RoadsIndexArray = new Array(0, 1, 2, 3);
 		RoadsIndexArray = RoadsIndexArray.Concat(SecondRoadsArray);
 		RoadsIndexArray = FirstRoadsArray;
 	}
@@ -66,14 +66,14 @@ public class ArrayRoadsTest : MonoBehaviour
 		RoadsIndexArray.Clear();
 		RoadsIndexArray = new Array();
 		print(RoadsIndexArray.length);
-		RoadsIndexArray = new Array((object)15, (object)16, (object)19, (object)21, (object)22, (object)28, (object)29, (object)31, (object)32);
+		RoadsIndexArray = new Array(15, 16, 19, 21, 22, 28, 29, 31, 32);
 		RoadsIndexLength = RoadsIndexArray.length;
 		RoadPick = UnityEngine.Random.Range(0, RoadsIndexLength);
 		// The array holds boxed objects, so every entry has to be an int.
 		RoadsIndexPick = RuntimeServices.UnboxInt32(RoadsIndexArray[RoadPick]);
 		if (RoadsIndexLength == 1)
 		{
-			RoadsIndexArray = new Array((object)0, (object)1, (object)2, (object)3);
+			RoadsIndexArray = new Array(0, 1, 2, 3);
 		}
 		// RoadIndex holds the road number itself, not its position in the array.
 		RoadIndex = RoadsIndexPick;
