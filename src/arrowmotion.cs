@@ -25,9 +25,9 @@ public class arrowmotion : MonoBehaviour
 			velocity += gravity * Time.deltaTime;
 			// Quadratic drag: at speed 10 with drag 0.01 the speed drops by 1 a second.
 			velocity -= velocity.sqrMagnitude * drag * Time.deltaTime * velocity.normalized;
-			Vector3 val = velocity * Time.deltaTime;
-			transform.LookAt(transform.position + val);
-			transform.position = transform.position + val;
+			Vector3 step = velocity * Time.deltaTime;
+			transform.LookAt(transform.position + step);
+			transform.position = transform.position + step;
 		}
 	}
 }
