@@ -50,11 +50,11 @@ public class jumptest2 : MonoBehaviour {
 
     public virtual void ReachedFloor() {
         float floorY = Player.transform.position.y;
-        Vector3 h = Character.transform.position;
+        Vector3 position = Character.transform.position;
         // Snaps Character back to Player's height so the next jump starts from the floor, then
         // allows jumping again.
-        h.y = floorY;
-        Character.transform.position = h;
+        position.y = floorY;
+        Character.transform.position = position;
         jumping = false;
     }
 
