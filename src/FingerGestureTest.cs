@@ -65,7 +65,6 @@ public class FingerGestureTest : MonoBehaviour
 
 	public virtual void OnFingerMove(FingerMotionEvent e)
 	{
-		float elapsedTime = e.ElapsedTime;
 		if (e.Phase == FingerMotionPhase.Started)
 		{
 			Debug.Log(e.Finger + " started " + "moving at " + e.Position);
