@@ -225,13 +225,13 @@ public class DynamicCamera : MonoBehaviour
         // cannot use, so the per-mode direction is used instead.
         if (GetTargetInFrame() && transform.position != mainTarget.position)  //If target should be in frame and the target is not dead in the center,
         {                                   //Find the ideal rotation to keep target in frame
-            Vector3 manual = mainTarget.up;
+            Vector3 upHint = mainTarget.up;
             Vector3 forward = mainTarget.position - transform.position;             //The vector from the transform to the target is where the camera wants to point,
             // Adding forward to the target's up gives an up hint never parallel to forward unless
             // target up points straight back along it.
-            manual = forward + manual;          //and the upwards direction of the camera should be as close to target up as possible with the approriate forward
-            manual = manual.normalized;
-            idealRotation = Quaternion.LookRotation(forward, manual);   //So lookRotation works as desired
+            upHint = forward + upHint;          //and the upwards direction of the camera should be as close to target up as possible with the approriate forward
+            upHint = upHint.normalized;
+            idealRotation = Quaternion.LookRotation(forward, upHint);   //So lookRotation works as desired
         }
         else                    //Camera does not have to point at target, or sits on it
         {
@@ -351,8 +351,8 @@ public class DynamicCamera : MonoBehaviour
         modeSettings.manualAngle = modeSettings.manualAngle.normalized;         //Happens so frequently I put it here
         // The transform is borrowed as scratch to rotate the vector, so its real pose is saved and
         // restored below.
-        Vector3 temp = transform.position;                  //Cache the position and rotation of the camera
-        Quaternion tempRotation = transform.rotation;
+        Vector3 savedPosition = transform.position;         //Cache the position and rotation of the camera
+        Quaternion savedRotation = transform.rotation;
 
         transform.position = modeSettings.manualAngle;      //Move to the desired position
         transform.rotation = Quaternion.identity;           //Ensure no rotation in space
@@ -364,8 +364,8 @@ public class DynamicCamera : MonoBehaviour
         
         relativeManual = transform.position;                //Success
 
-        transform.position = temp;                          //Make transform unchanged by position and rotation setting
-        transform.rotation = tempRotation;
+        transform.position = savedPosition;                 //Make transform unchanged by position and rotation setting
+        transform.rotation = savedRotation;
 
         // With the target in frame the camera sits opposite the offset; otherwise it sits along
         // it. This sign rule holds for every placement mode.
@@ -636,16 +636,16 @@ public class DynamicCamera : MonoBehaviour
         }
         // The requested minimum turns into a lower derivation. Example: ideal 10 and minimum 7
         // give 3.
-        float temp = GetIdealDistance() - d;
-        if(temp < 0f)
+        float lowerDerivation = GetIdealDistance() - d;
+        if(lowerDerivation < 0f)
         {
             Debug.Log("Warning: Requested distance greater than ideal distance. Setting lower derivation to zero.");
             SetLowerDerivation(0f);
         }
         
-        // Also runs after the branch above; a negative temp is then refused by SetLowerDerivation,
+        // Also runs after the branch above; a negative lowerDerivation is then refused by SetLowerDerivation,
         // so the zero from the branch remains.
-        SetLowerDerivation(temp);
+        SetLowerDerivation(lowerDerivation);
     }
     public float GetMinimumDistance()
     {
