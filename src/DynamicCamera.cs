@@ -525,14 +525,14 @@ public class DynamicCamera : MonoBehaviour
     /// <summary>
     /// Rejects zero because normalizing it would give a zero direction for ManualAbsolute.
     /// </summary>
-    public void SetManualAngle(Vector3 v)
+    public void SetManualAngle(Vector3 angle)
     {
-        if(v == Vector3.zero)
+        if(angle == Vector3.zero)
         {
             Debug.Log("Warning: Attempting to set manual angle to zero vector. Returning with no change.");
             return;
         }
-        modeSettings.manualAngle = v.normalized;
+        modeSettings.manualAngle = angle.normalized;
     }
     public void SetIdealDistance(float dist)
     {
@@ -543,42 +543,42 @@ public class DynamicCamera : MonoBehaviour
         }
         movementSettings.idealDistance = dist;
     }
-    public void SetUpperDerivation(float d)
+    public void SetUpperDerivation(float derivation)
     {
-        if(d < 0f)
+        if(derivation < 0f)
         {
             Debug.Log("Warning: Attempting to set upper derivation below zero. Returning with no change.");
             return;
         }
-        movementSettings.upperDerivation = d;
+        movementSettings.upperDerivation = derivation;
     }
-    public void SetLowerDerivation(float d)
+    public void SetLowerDerivation(float derivation)
     {
-        if(d < 0f)
+        if(derivation < 0f)
         {
             Debug.Log("Warning: Attempting to set lower derivation below zero. Returning with no change.");
             return;
         }
         // Keeps ideal distance minus lower derivation at zero or more.
-        if (d > GetIdealDistance())
+        if (derivation > GetIdealDistance())
         {
             Debug.Log("Warning: Attempting to set lower derivation greater than ideal distance. Returning with no change.");
             return;
         }
-        movementSettings.lowerDerivation = d;
+        movementSettings.lowerDerivation = derivation;
     }
-    public void SetRotationMode(RotationMode m)
+    public void SetRotationMode(RotationMode mode)
     {
-        movementSettings.rotationMode = m;
+        movementSettings.rotationMode = mode;
     }
-    public void SetRotationSpeed(float f)
+    public void SetRotationSpeed(float speed)
     {
-        if(f < 0)
+        if(speed < 0)
         {
             Debug.Log("Warning: Atempting to assign a negative rotation speed. Returning with no change.");
             return;
         }
-        movementSettings.rotationSpeed = f;
+        movementSettings.rotationSpeed = speed;
     }
 
     //Get functions
@@ -626,9 +626,9 @@ public class DynamicCamera : MonoBehaviour
     {
         return movementSettings.rotationSpeed;
     }
-    public void SetMinimumDistance(float d)
+    public void SetMinimumDistance(float distance)
     {
-        if(d<0)
+        if(distance<0)
         {
             Debug.Log("Warning: Requested distance is below zero. Setting lower derivation to ideal distance.");
             SetLowerDerivation(GetIdealDistance());
@@ -636,7 +636,7 @@ public class DynamicCamera : MonoBehaviour
         }
         // The requested minimum turns into a lower derivation. Example: ideal 10 and minimum 7
         // give 3.
-        float lowerDerivation = GetIdealDistance() - d;
+        float lowerDerivation = GetIdealDistance() - distance;
         if(lowerDerivation < 0f)
         {
             Debug.Log("Warning: Requested distance greater than ideal distance. Setting lower derivation to zero.");
@@ -652,27 +652,27 @@ public class DynamicCamera : MonoBehaviour
         movementSettings.minimumDistance = GetIdealDistance() - GetLowerDerivation();
         return movementSettings.minimumDistance;
     }
-    public void SetMaximumDistance(float d)
+    public void SetMaximumDistance(float distance)
     {
         // Example: ideal 10 and a requested maximum of 8 sets upper derivation to 0, so the
         // maximum becomes 10.
-        if(d < GetIdealDistance())
+        if(distance < GetIdealDistance())
         {
             Debug.Log("Warning: Requested distance is below ideal distance. Setting upper derivation to zero.");
             SetUpperDerivation(0f);
             return;
         }
         // Example: ideal 10 and maximum 15 give an upper derivation of 5.
-        SetUpperDerivation(d - GetIdealDistance());
+        SetUpperDerivation(distance - GetIdealDistance());
     }
     public float GetMaximumDistance()
     {
         movementSettings.maximumDistance = GetIdealDistance() + GetUpperDerivation();
         return movementSettings.maximumDistance;
     }
-    public void SetTargetInFrame(bool b)
+    public void SetTargetInFrame(bool inFrame)
     {
-        modeSettings.targetInFrame = b;
+        modeSettings.targetInFrame = inFrame;
     }
     public bool GetTargetInFrame()
     {
