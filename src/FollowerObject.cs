@@ -30,20 +30,20 @@ public class FollowerObject: MonoBehaviour
         if (followTarget == null)
             return;
 
-        Vector3 temp = Vector3.zero;
+        Vector3 position = Vector3.zero;
         // Example: target at z 30 with ideal 10 puts the follower at (0, 0, 20).
-        temp.z = followTarget.position.z - idealDistance;
-        transform.position = temp;
+        position.z = followTarget.position.z - idealDistance;
+        transform.position = position;
     }
     private void FindIdealPosition()
     {
-        Vector3 temp = Vector3.zero;
+        Vector3 unlockedAxes = Vector3.zero;
         if (lockX == false)
-            temp.x = 1f;
+            unlockedAxes.x = 1f;
         if (lockY == false)
-            temp.y = 1f;
+            unlockedAxes.y = 1f;
         if (lockZ == false)
-            temp.z = 1f;            //temp is filled with 1's of every nonlocked axis
+            unlockedAxes.z = 1f;    //unlockedAxes is filled with 1's of every nonlocked axis
 
     }
 
