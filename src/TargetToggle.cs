@@ -189,13 +189,13 @@ public class TargetToggle : MonoBehaviour
             Debug.Log("Warning: Can not jump to a null entry in Tracking Targets list");
             return false;
         }
-        int temp = targets.IndexOf(t);
-        if (temp < 0)       //Target given not in list
+        int index = targets.IndexOf(t);
+        if (index < 0)      //Target given not in list
         {
             Debug.Log("Warning: Can not jump to transform that is not in Targets list");
             return false;
         }
-        currentTarget = temp;       //Must be in range, as IndexOf returns the index of a valid list element
+        currentTarget = index;      //Must be in range, as IndexOf returns the index of a valid list element
         return true;
     }   //Safely jump to an arbitrary target in the tracking target list
     public Transform CurrentTarget()            //Returns the current transform (entry) of the Targets list
