@@ -230,7 +230,7 @@ public static class Scenes
 		var rider = Go("Player", world);
 		rider.tag = "Player";
 		rider.layer = 8;
-		var body = Box(rider, 0.8f, 1.5f, 0.8f, false);
+		Box(rider, 0.8f, 1.5f, 0.8f, false);
 		Add<Rigidbody>(rider).isKinematic = true;
 		var mover = Add<hoMove>(rider);
 		mover.speed = 10;
@@ -486,8 +486,7 @@ public static class Scenes
 		}
 
 		var pools = Go("Pools");
-		var coinsPool = Add<SpawnPool>(Go("CoinsPool", pools));
-		coinsPool.poolName = "Coins";
+		Add<SpawnPool>(Go("CoinsPool", pools)).poolName = "Coins";
 		Add<SpawnPool>(Go("PerksPool", pools)).poolName = "Perks";
 		Add<SpawnPool>(Go("ObstaclesPool", pools)).poolName = "Obstacles";
 		var prefabs = Go("Prefabs", null, active: false);
