@@ -34,8 +34,7 @@ namespace Holoville.HOTween.Plugins
 		{
 			if (type == PathType.Curved) return Spline.Sample(path, closed);
 			if (!closed) return path;
-			var s = new List<Vector3>(path) { path[0] };
-			return s.ToArray();
+			return new List<Vector3>(path) { path[0] }.ToArray();
 		}
 	}
 }

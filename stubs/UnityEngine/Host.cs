@@ -239,7 +239,7 @@ namespace UnityEngine
 						if (p.Length != 3) continue;
 						string k = Unescape(p[1]), v = Unescape(p[2]);
 						var inv = CultureInfo.InvariantCulture;
-						data[k] = p[0] == "i" ? int.Parse(v, inv) : p[0] == "f" ? float.Parse(v, inv) : (object)v;
+						data[k] = p[0] == "i" ? int.Parse(v, inv) : p[0] == "f" ? float.Parse(v, inv) : v;
 					}
 				return data;
 			}
