@@ -60,8 +60,8 @@ namespace UnityEngine.UI
 		}
 
 		public ToggleEvent onValueChanged = new ToggleEvent();
-		bool on;
-		public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
+		bool ticked;
+		public bool isOn { get => ticked; set { if (ticked == value) return; ticked = value; onValueChanged.Invoke(value); } }
 
 		public void Press() { if (interactable) isOn = !isOn; }
 	}
