@@ -17,7 +17,7 @@ public class LabTests : GameTest
 		Load(3);
 		Wait(0.1f);
 		var roads = Find<ArrayRoadsTest>();
-		var mats = Obj("ColorRider").GetComponent<Renderer>();
+		var renderer = Obj("ColorRider").GetComponent<Renderer>();
 		var pool = Obj("TestPool").transform;
 		var birds = Obj("ParticlesBirds");
 		var rider = Obj("RiderA").transform;
@@ -27,7 +27,7 @@ public class LabTests : GameTest
 		int pick = roads.RoadPick;
 		Assert.InRange(pick, 0, FirstRoads.Length - 1);
 		Assert.Equal(FirstRoads[pick], roads.RoadIndex);
-		Assert.All(mats.materials, m => Assert.Equal(new Color(1, 1, 1, 1), m.GetColor("_Color")));
+		Assert.All(renderer.materials, m => Assert.Equal(new Color(1, 1, 1, 1), m.GetColor("_Color")));
 		Assert.Contains("Error: SendMessage UnspawnObstical has no receiver", Log);
 		Assert.False(birds.activeSelf);
 
@@ -35,7 +35,7 @@ public class LabTests : GameTest
 		// birds appear 5 to the right of and 5 ahead of the rider.
 		Command("key Q");
 		Assert.Equal(FirstRoads.Where((v, i) => i != pick), roads.RoadsIndexArrayBuiltin);
-		Assert.All(mats.materials, m => Assert.Equal(new Color(0, 1, 0, 0.5f), m.GetColor("_Color")));
+		Assert.All(renderer.materials, m => Assert.Equal(new Color(0, 1, 0, 0.5f), m.GetColor("_Color")));
 		Assert.Equal(1, pool.childCount);
 		GameObject tree = pool.GetChild(0).gameObject;
 		Assert.True(tree.activeInHierarchy);
@@ -56,7 +56,7 @@ public class LabTests : GameTest
 		Assert.Equal(0, pool.childCount);
 		Assert.False(tree.activeSelf);
 		Assert.Equal(errors, Log.Split("Error:").Length);
-		Assert.All(mats.materials, m => Assert.Equal(Color.white, m.GetColor("_Color")));
+		Assert.All(renderer.materials, m => Assert.Equal(Color.white, m.GetColor("_Color")));
 		int before = Trees().Length;
 		Command("key Q");
 		Assert.Equal(before, Trees().Length);

@@ -97,14 +97,14 @@ public class RoadTests : GameTest
 		// In the tunnel the light dims; out of it the light comes back and the wind blows again.
 		Command("call GameManager GameManager.StartGame");
 		var sun = Obj("Sun").GetComponent<Light>();
-		var cam = Obj("Main Camera").GetComponent<AudioSource>();
+		var camAudio = Obj("Main Camera").GetComponent<AudioSource>();
 		RideTo(180);
 		Assert.Equal(0.4f, sun.intensity);
 		RideTo(202);
 		Assert.Equal(1.2f, sun.intensity);
-		Assert.True(cam.isPlaying && cam.loop);
-		Assert.Equal(0.3f, cam.volume);
-		Assert.StartsWith("Wind", cam.clip.name);
+		Assert.True(camAudio.isPlaying && camAudio.loop);
+		Assert.Equal(0.3f, camAudio.volume);
+		Assert.StartsWith("Wind", camAudio.clip.name);
 		NoErrors();
 	}
 
@@ -197,10 +197,10 @@ public class RoadTests : GameTest
 		Assert.NotEqual(0.5f, trash.localEulerAngles.y);
 
 		var car = Find<CarVisuals>();
-		var mat = car.GetComponent<Renderer>();
-		Color before = mat.material.GetColor("_CarColor");
+		var renderer = car.GetComponent<Renderer>();
+		Color before = renderer.material.GetColor("_CarColor");
 		Reenable(car.gameObject);
-		Color after = mat.material.GetColor("_CarColor");
+		Color after = renderer.material.GetColor("_CarColor");
 		Assert.NotEqual(before, after);
 		Assert.Equal(1f, after.a);
 
