@@ -14,12 +14,12 @@ public class fallforce : MonoBehaviour {
     /// <summary>
     /// Constant downward push every physics step, scaled by forceValue (10 by default).
     /// </summary>
-    public virtual void FixedUpdate() => RigidB.AddForce(new Vector3((0), (-(1)), (0)) * forceValue);
+    public virtual void FixedUpdate() => RigidB.AddForce(new Vector3(0, -1, 0) * forceValue);
 
     public virtual void Update() {
         // Jumping is never reset here, so only the first space press lifts the body.
-        if ((Input.GetKeyDown(("space")) && !Jumping)) {
-            RigidB.AddForce(new Vector3((0), (1), (0)) * (200000));
+        if (Input.GetKeyDown("space") && !Jumping) {
+            RigidB.AddForce(new Vector3(0, 1, 0) * 200000);
             Jumping = true;
         }
     }

@@ -33,7 +33,7 @@ public class jumptest2 : MonoBehaviour {
     }
 
     public virtual void Update() {
-        if ((Input.GetKeyDown(("z")) && !jumping)) {
+        if (Input.GetKeyDown("z") && !jumping) {
             moveDirection.y = jumpSpeed;
             jumping = true;
         }

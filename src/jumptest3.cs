@@ -25,7 +25,7 @@ public class jumptest3 : MonoBehaviour {
             // Vertical speed resets while grounded so fall speed cannot build up; a jump is only
             // accepted when grounded.
             vSpeed = 0;
-            if (Input.GetKeyDown(("space"))) vSpeed = jumpSpeed;
+            if (Input.GetKeyDown("space")) vSpeed = jumpSpeed;
         }
         // Gravity still applies on grounded frames, keeping the controller pressed down so
         // isGrounded stays true.
