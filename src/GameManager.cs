@@ -2344,7 +2344,7 @@ if(ShowTutorial == -1){
 			// Carries any overflow into the next level. A bar of 1200 against 1000 starts the next
 			// level at 200.
 			if (MultiplierLevelBarValue - MultiplierLevelNextLevel > 0)
-				MultiplierLevelBarValue = 0 + (MultiplierLevelBarValue - MultiplierLevelNextLevel);
+				MultiplierLevelBarValue = MultiplierLevelBarValue - MultiplierLevelNextLevel;
 			else if (MultiplierLevelBarValue - MultiplierLevelNextLevel <= 0)
 				MultiplierLevelBarValue = 0;
 
