@@ -119,7 +119,7 @@ public class ShopItem : MonoBehaviour
 	
 
 	
-	        // C# PORT: This is a coroutine. Call 'StartCoroutine(PlayButtonSound())' to run it.
+	        // This is a coroutine. Call 'StartCoroutine(PlayButtonSound())' to run it.
         public System.Collections.IEnumerator PlayButtonSound()
         {
     	if (!this.ButtonSoundPlaying)
@@ -133,7 +133,7 @@ public class ShopItem : MonoBehaviour
     		this.ButtonSoundPlaying = false;
 		}       
 	
-	        // C# PORT: This is a coroutine. Call 'StartCoroutine(PlayNoCashSound())' to run it.
+	        // This is a coroutine. Call 'StartCoroutine(PlayNoCashSound())' to run it.
         public System.Collections.IEnumerator PlayNoCashSound()
         {
     	this.ButtonSoundPlaying = true;
@@ -144,7 +144,7 @@ public class ShopItem : MonoBehaviour
     		this.ButtonSoundPlaying = false;
 		}       
 	
-	        // C# PORT: This is a coroutine. Call 'StartCoroutine(PlayUpgradeSound())' to run it.
+	        // This is a coroutine. Call 'StartCoroutine(PlayUpgradeSound())' to run it.
         public System.Collections.IEnumerator PlayUpgradeSound()
         {
     	if (!this.ButtonSoundPlaying)
@@ -158,7 +158,7 @@ public class ShopItem : MonoBehaviour
     		this.ButtonSoundPlaying = false;
 	}       
 	
-	        // C# PORT: This is a coroutine. Call 'StartCoroutine(PlayBoughtSound())' to run it.
+	        // This is a coroutine. Call 'StartCoroutine(PlayBoughtSound())' to run it.
         public System.Collections.IEnumerator PlayBoughtSound()
         {
 	        yield return new WaitForSeconds(0.2f);
@@ -170,7 +170,7 @@ public class ShopItem : MonoBehaviour
     	this.ButtonSoundPlaying = false;
 		}       
 	
-	        // C# PORT: This is a coroutine. Call 'StartCoroutine(PlayEquipSound())' to run it.
+	        // This is a coroutine. Call 'StartCoroutine(PlayEquipSound())' to run it.
         public System.Collections.IEnumerator PlayEquipSound()
         {
     	if (!this.ButtonSoundPlaying)
